@@ -1,0 +1,76 @@
+using System.Collections.Generic;
+using System.Linq;
+using System;
+using UnityEngine;
+
+namespace WandWars
+{
+    /// <summary>
+    /// List of match types that sets the MatchType value of a config.
+    /// </summary>
+    public class MatchTypeControl : ListControl<MatchType>
+    {
+        [Serializable]
+        public class Option
+        {
+            public string Label;
+            public MatchType Value;
+        }
+
+        public List<Option> Options;
+
+        private Option currentOption;
+        private int index;
+
+        public override MatchType Value
+        {
+            get
+            {
+                return currentOption.Value;
+            }
+
+            set
+            {
+                // find value
+                currentOption = Options.FirstOrDefault(x => x.Value == value);
+                index = Options.IndexOf(currentOption);
+
+                NotifyValueChanged();
+            }
+        }
+
+        public override string Label
+        {
+            get
+            {
+                return currentOption.Label;
+            }
+        }
+
+        protected override void Awake()
+        {
+            currentOption = Options[index];
+            Text.text = Label;
+        }
+
+        protected override void Next()
+        {
+            index++;
+
+            if (index > Options.Count - 1)
+                index = 0;
+
+            currentOption = Options[index];
+        }
+
+        protected override void Previous()
+        {
+            index--;
+
+            if (index < 0)
+                index = Options.Count - 1;
+
+            currentOption = Options[index];
+        }
+    }
+}

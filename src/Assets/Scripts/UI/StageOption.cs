@@ -1,0 +1,9 @@
+namespace WandWars
+{
+	using UnityEngine;
+
+	public class StageOption: MonoBehaviour
+	{
+		public Stage Stage;
+	}
+}

@@ -1,0 +1,7 @@
+namespace WandWars
+{
+  public interface ILevelResetHandler
+  {
+    void OnLevelReset();
+  }
+}

@@ -1,0 +1,13 @@
+namespace WandWars
+{
+  public enum MatchType
+  {
+    Deathmatch,
+    TeamDeathmatch,
+    Merlinball,
+    Hexout,
+    TeamHexout,
+    Tutorial,
+    Trials
+  }
+}

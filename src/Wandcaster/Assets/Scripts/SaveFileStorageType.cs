@@ -1,0 +1,10 @@
+namespace WandWars
+{
+  public enum SaveFileStorageType
+  {
+    Binary,
+    JSON,
+    PlayerPrefs,
+    Custom
+  }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+namespace WandWars
+{
+  public interface ISpeedBuffable
+  {
+    float SpeedBuff { get; set; }
+    Transform transform { get; }
+  }
+}

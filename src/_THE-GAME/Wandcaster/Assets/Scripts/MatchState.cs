@@ -1,0 +1,8 @@
+namespace WandWars
+{
+  public enum MatchState
+  {
+    InProgress,    // In match
+    ScoreScreen,   // Between matches
+  }
+}

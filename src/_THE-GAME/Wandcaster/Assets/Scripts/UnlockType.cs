@@ -1,0 +1,9 @@
+namespace WandWars
+{
+  public enum UnlockType
+  {
+    Item,
+    Level,
+    Character
+  }
+}
