@@ -140,7 +140,7 @@ namespace WandWars
         {
             MatchBase match = null;
             
-            if ( config.MatchType == MatchType.Versus )
+            if ( config.MatchType == MatchType.Deathmatch )
             {
                 match = new Deathmatch(level, players, config);
             }

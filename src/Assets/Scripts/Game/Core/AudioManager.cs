@@ -103,7 +103,7 @@ namespace WandWars
 					else
 					{
 						var match = Game.State as MatchBase;
-						if (match != null && match.MatchState == MatchBase.MatchStateEnum.Running)
+						if (match != null && match.MatchState == MatchState.InProgress)
 						{
 							source.clip = GetNextTrack();
 							source.Play();

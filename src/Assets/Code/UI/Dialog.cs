@@ -1,0 +1,25 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.Events;
+using UnityEngine.Audio;
+using UnityEngine.EventSystems;
+using InControl;
+using Staple;
+using WandWars;
+using Object = UnityEngine.Object;
+using Random = UnityEngine.Random;
+
+namespace WandWars
+{
+	public class Dialog : MonoBehaviour
+	{
+		public void AddOption(string label, Action action) { throw new NotImplementedException(); }
+		public void CleanUp() { throw new NotImplementedException(); }
+		public void Toggle(bool show) { throw new NotImplementedException(); }
+	}
+
+}

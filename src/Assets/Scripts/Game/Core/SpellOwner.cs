@@ -1,0 +1,26 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.Events;
+using UnityEngine.Audio;
+using UnityEngine.EventSystems;
+using InControl;
+using Staple;
+using WandWars;
+using Object = UnityEngine.Object;
+using Random = UnityEngine.Random;
+
+namespace WandWars
+{
+	public class SpellOwner
+	{
+		public Player Player { get; set; }
+		public GameEntity Entity { get; set; }
+		public Color Color { get; set; }
+		public void SetTag(int tag) { throw new NotImplementedException(); }
+	}
+
+}

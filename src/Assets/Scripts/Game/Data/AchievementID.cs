@@ -1,0 +1,36 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.Events;
+using UnityEngine.Audio;
+using UnityEngine.EventSystems;
+using InControl;
+using Staple;
+using WandWars;
+using Object = UnityEngine.Object;
+using Random = UnityEngine.Random;
+
+namespace WandWars
+{
+	public enum AchievementID
+	{
+		TWO_FOR_ONE,
+		LEAN_MEAT,
+		MAGESICLE,
+		COTTON_CANDY,
+		PROTECTOR_OF_THE_REALM,
+		FULLY_OPERATIONAL,
+		FROM_BEYOND_THE_GRAVE,
+		ILL_BE_BOK,
+		ULTIMATE_MAGICAL_TRIUMPH,
+		NAPPA,
+		DOPPELGANGERS,
+		PRIME_DIRECTIVE,
+		BEAM_ME_UP_SCOTTY,
+		ZERO_TO_HERO,
+	}
+
+}

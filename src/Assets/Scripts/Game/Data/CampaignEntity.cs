@@ -1,0 +1,30 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.Events;
+using UnityEngine.Audio;
+using UnityEngine.EventSystems;
+using InControl;
+using Staple;
+using WandWars;
+using Object = UnityEngine.Object;
+using Random = UnityEngine.Random;
+
+namespace WandWars
+{
+	public class CampaignEntity
+	{
+		public string Name;
+		public bool IsPlayer;
+		public int TeamIndex;
+		public int Difficulty;
+		public Vector3[] AltSpawnPoints;
+		public string[][] Powerups;
+		public bool RandomizePowerups;
+		public CampaignEntityMinion[] Minions;
+	}
+
+}

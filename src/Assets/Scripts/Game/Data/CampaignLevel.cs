@@ -1,0 +1,31 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.Events;
+using UnityEngine.Audio;
+using UnityEngine.EventSystems;
+using InControl;
+using Staple;
+using WandWars;
+using Object = UnityEngine.Object;
+using Random = UnityEngine.Random;
+
+namespace WandWars
+{
+	public class CampaignLevel
+	{
+		public string LevelName;
+		public bool IsCutscene;
+		public MatchType MatchType;
+		public int ScoreLimit;
+		public int NumberOfRetries;
+		public CampaignEntity[] Entities;
+		public DialogueEntry[] StartDialogue;
+		public bool DisableSpawners;
+		public string[] CustomItemList;
+	}
+
+}

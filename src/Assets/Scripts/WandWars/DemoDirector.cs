@@ -1,0 +1,24 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.Events;
+using UnityEngine.Audio;
+using UnityEngine.EventSystems;
+using InControl;
+using Staple;
+using WandWars;
+using Object = UnityEngine.Object;
+using Random = UnityEngine.Random;
+
+namespace WandWars
+{
+	public static class DemoDirector
+	{
+		public static void StartDemo() { throw new NotImplementedException(); }
+		public static GameState CreateTrialsState() { throw new NotImplementedException(); }
+	}
+
+}

@@ -1,0 +1,25 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.Events;
+using UnityEngine.Audio;
+using UnityEngine.EventSystems;
+using InControl;
+using Staple;
+using WandWars;
+using Object = UnityEngine.Object;
+using Random = UnityEngine.Random;
+
+namespace Staple
+{
+	public static class RandomUtility
+	{
+		public static T PickRandom<T>(this IList<T> self) { throw new NotImplementedException(); }
+		public static T[] Shuffle<T>(T[] array) { throw new NotImplementedException(); }
+		public static bool Bool() { throw new NotImplementedException(); }
+	}
+
+}

@@ -1,0 +1,26 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.Events;
+using UnityEngine.Audio;
+using UnityEngine.EventSystems;
+using InControl;
+using Staple;
+using WandWars;
+using Object = UnityEngine.Object;
+using Random = UnityEngine.Random;
+
+namespace Staple
+{
+	public class RoutineSequence
+	{
+		public RoutineSequence(MonoBehaviour owner, params IEnumerator[] routines) { }
+		public void Add(Action<MonoBehaviour> action) { throw new NotImplementedException(); }
+		public void Start() { throw new NotImplementedException(); }
+		public void Stop() { throw new NotImplementedException(); }
+	}
+
+}
