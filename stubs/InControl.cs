@@ -37,6 +37,8 @@ namespace InControl
 
 	public static class InputManager
 	{
+		public static void Update() { throw new NotImplementedException(); }
+		public static void AttachDevice(InputDevice device) { throw new NotImplementedException(); }
 		public static InputDevice ActiveDevice { get; set; }
 		public static ReadOnlyCollection<InputDevice> Devices { get; set; }
 		public static event Action<InputDevice> OnActiveDeviceChanged;

@@ -44,6 +44,7 @@ namespace UnityEngine
 
 	public class ScriptableObject : Object
 	{
+		public static T CreateInstance<T>() where T : ScriptableObject, new() { throw new NotImplementedException(); }
 	}
 
 	public class GameObject : Object
@@ -109,6 +110,7 @@ namespace UnityEngine
 
 	public struct Quaternion
 	{
+		public static Quaternion Euler(float x, float y, float z) { throw new NotImplementedException(); }
 		public static Quaternion identity { get; set; }
 	}
 
@@ -148,6 +150,7 @@ namespace UnityEngine
 
 	public static class Time
 	{
+		public static float timeScale { get; set; } = 1f;
 		public static float deltaTime { get; set; }
 		public static float unscaledDeltaTime { get; set; }
 		public static float time { get; set; }
@@ -155,6 +158,8 @@ namespace UnityEngine
 
 	public static class Input
 	{
+		public static bool GetKey(KeyCode key) { throw new NotImplementedException(); }
+		public static void SetKey(KeyCode key, bool down) { throw new NotImplementedException(); }
 		public static bool GetKeyDown(KeyCode key) { throw new NotImplementedException(); }
 	}
 
@@ -176,6 +181,7 @@ namespace UnityEngine
 
 	public static class Application
 	{
+		public static string persistentDataPath { get; set; }
 		public static void Quit() { throw new NotImplementedException(); }
 	}
 
@@ -245,6 +251,8 @@ namespace UnityEngine
 
 	public class ParticleSystem : Component
 	{
+		public EmissionModule emission { get; set; }
+		public class EmissionModule { public bool enabled { get; set; } }
 		public Color startColor { get; set; }
 		public float duration { get; set; }
 	}
@@ -290,6 +298,7 @@ namespace UnityEngine
 
 	public class CanvasRenderer : Component
 	{
+		public void SetColor(Color color) { throw new NotImplementedException(); }
 	}
 
 	public class Animator : Component
@@ -324,4 +333,15 @@ namespace UnityEngine
 	{
 	}
 
+
+	// Host side of the stand-in engine: the frame loop and scene building that Unity itself would do.
+	public static class EngineLoop
+	{
+		public static bool QuitRequested { get; set; }
+		public static Func<string, GameObject> SceneBuilder { get; set; }
+		public static string ResourcesPath { get; set; }
+		public static void Frame(float deltaTime = 1f / 60f) { throw new NotImplementedException(); }
+		public static GameObject LoadScene(string name) { throw new NotImplementedException(); }
+		public static void MakePrefab(GameObject root) { throw new NotImplementedException(); }
+	}
 }

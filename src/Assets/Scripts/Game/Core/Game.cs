@@ -26,6 +26,7 @@ namespace WandWars
 		public static GameState State { get; set; }
 		public static GameStateMachine GameStateMachine { get; set; }
 		public static List<IGameComponent> IGameComponents { get; set; }
+		public static ISaveLoader SaveLoader { get; set; }
 		public string GameLobbySceneName;
 	}
 
