@@ -1,24 +1,20 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.Events;
-using UnityEngine.Audio;
-using UnityEngine.EventSystems;
-using InControl;
-using Staple;
-using WandWars;
-using Object = UnityEngine.Object;
-using Random = UnityEngine.Random;
 
 namespace WandWars
 {
+	/// <summary>An arrow beside a selector that bounces when it is used.</summary>
 	public class UIArrow : MonoBehaviour
 	{
 		public Image FlashableImage;
-		public void Interact() { throw new NotImplementedException(); }
-	}
 
+		public void Interact()
+		{
+			if (!gameObject.activeInHierarchy)
+				return;
+			StopAllCoroutines();
+			transform.localScale = Vector3.one * 1.3f;
+			StartCoroutine(transform.ScaleTo(Vector3.one, 0.2f, EaseType.BackOut));
+		}
+	}
 }
