@@ -1,23 +1,18 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
-using UnityEngine;
-using UnityEngine.UI;
-using UnityEngine.Events;
-using UnityEngine.Audio;
-using UnityEngine.EventSystems;
-using InControl;
-using Staple;
-using WandWars;
-using Object = UnityEngine.Object;
-using Random = UnityEngine.Random;
-
 namespace WandWars
 {
 	public class AchievementManager : SingletonBehaviour<AchievementManager>
 	{
-		public void CompleteAchievement(AchievementID id, bool flag = true) { throw new NotImplementedException(); }
-	}
+		/// <summary>
+		/// Records the achievement in Game.Progress; <paramref name="save"/> false when the caller saves the progress itself.
+		/// </summary>
+		public void CompleteAchievement(AchievementID id, bool save = true)
+		{
+			if (Game.Progress.IsAchievementComplete(id))
+				return;
 
+			Game.Progress.SetAchievementCompletion(id, true);
+			if (save)
+				Game.Progress.Save();
+		}
+	}
 }

@@ -1,23 +1,12 @@
-using System;
-using System.Collections;
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
-using UnityEngine;
-using UnityEngine.UI;
-using UnityEngine.Events;
-using UnityEngine.Audio;
-using UnityEngine.EventSystems;
-using InControl;
-using Staple;
-using WandWars;
-using Object = UnityEngine.Object;
-using Random = UnityEngine.Random;
 
 namespace WandWars
 {
+	/// <summary>
+	/// Every live GameEntity (entities add and remove themselves).
+	/// </summary>
 	public class EntityTracker : SingletonBehaviour<EntityTracker>
 	{
-		public List<GameEntity> Entities { get; set; }
+		public List<GameEntity> Entities { get; } = new List<GameEntity>();
 	}
-
 }

@@ -1,30 +1,20 @@
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
-using UnityEngine;
-using UnityEngine.UI;
-using UnityEngine.Events;
-using UnityEngine.Audio;
-using UnityEngine.EventSystems;
-using InControl;
-using Staple;
-using WandWars;
-using Object = UnityEngine.Object;
-using Random = UnityEngine.Random;
 
 namespace WandWars
 {
-	public class GameSettings
+	[Serializable, FullSerializer.fsObject]
+	public class GameSettings : SaveFile<GameSettings>
 	{
-		public bool ControllerVibration;
+		public bool ControllerVibration = true;
 		public bool DisableXP;
-		public float GameVolume;
-		public float MusicVolume;
-		public bool FullScreen;
+		public float GameVolume = 1f;
+		public float MusicVolume = 1f;
+		public bool FullScreen = true;
 		public VideoScalingMode ScalingMode;
-		public float ScreenShakeAmount;
-		public void Save() { throw new NotImplementedException(); }
-	}
+		public float ScreenShakeAmount = 1f;
 
+		public override void InitializeDefaults()
+		{
+		}
+	}
 }

@@ -1,26 +1,34 @@
-using System;
-using System.Collections;
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
-using UnityEngine;
-using UnityEngine.UI;
-using UnityEngine.Events;
-using UnityEngine.Audio;
-using UnityEngine.EventSystems;
 using InControl;
-using Staple;
-using WandWars;
-using Object = UnityEngine.Object;
-using Random = UnityEngine.Random;
+using UnityEngine;
 
 namespace WandWars
 {
+	/// <summary>
+	/// Controller light-bar colours (a device without an entry shows its default colour).
+	/// </summary>
 	public static class InputDeviceExtensions
 	{
-		public static void SetDeviceColor(this InputDevice self, Color color) { throw new NotImplementedException(); }
-		public static void SetDeviceColor(this InputDevice self, Character character) { throw new NotImplementedException(); }
-		public static void SetDeviceColor(this InputDevice self, Player player) { throw new NotImplementedException(); }
-		public static void SetDefaultDeviceColor(this InputDevice self) { throw new NotImplementedException(); }
-	}
+		public static readonly Dictionary<InputDevice, Color> DeviceColors = new Dictionary<InputDevice, Color>();
 
+		public static void SetDeviceColor(this InputDevice device, Color color)
+		{
+			DeviceColors[device] = color;
+		}
+
+		public static void SetDeviceColor(this InputDevice device, Character character)
+		{
+			device.SetDeviceColor(character.Color);
+		}
+
+		public static void SetDeviceColor(this InputDevice device, Player player)
+		{
+			device.SetDeviceColor(player.Color);
+		}
+
+		public static void SetDefaultDeviceColor(this InputDevice device)
+		{
+			DeviceColors.Remove(device);
+		}
+	}
 }

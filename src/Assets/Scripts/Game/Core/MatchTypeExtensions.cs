@@ -1,28 +1,42 @@
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
-using UnityEngine;
-using UnityEngine.UI;
-using UnityEngine.Events;
-using UnityEngine.Audio;
-using UnityEngine.EventSystems;
-using InControl;
-using Staple;
-using WandWars;
-using Object = UnityEngine.Object;
-using Random = UnityEngine.Random;
 
 namespace WandWars
 {
 	public static class MatchTypeExtensions
 	{
-		public static bool IsOutBased(this MatchType self) { throw new NotImplementedException(); }
-		public static bool IsTeam(this MatchType self) { throw new NotImplementedException(); }
-		public static bool HasBall(this MatchType self) { throw new NotImplementedException(); }
-		public static bool IsSkippable(this MatchType self) { throw new NotImplementedException(); }
-		public static string ToHumanName(this MatchType self) { throw new NotImplementedException(); }
-		public static MatchType FromHumanName(this MatchType self, string humanName) { throw new NotImplementedException(); }
-	}
+		// Indexed by MatchType; the mode carousel shows these texts.
+		private static readonly string[] humanNames = { "Versus", "Team Versus", "Merlinball", "Hexout", "Team Hexout", "Tutorial", "Trials" };
 
+		public static bool IsOutBased(this MatchType type)
+		{
+			return type == MatchType.Hexout || type == MatchType.TeamHexout;
+		}
+
+		public static bool IsTeam(this MatchType type)
+		{
+			return type == MatchType.TeamDeathmatch || type == MatchType.TeamHexout || type == MatchType.Merlinball;
+		}
+
+		public static bool HasBall(this MatchType type)
+		{
+			return type == MatchType.Deathmatch || type == MatchType.TeamDeathmatch || type == MatchType.Merlinball;
+		}
+
+		// Rounds end when one side is left; the other modes respawn the dead.
+		public static bool IsSkippable(this MatchType type)
+		{
+			return type == MatchType.Deathmatch || type == MatchType.TeamDeathmatch;
+		}
+
+		public static string ToHumanName(this MatchType type)
+		{
+			return humanNames[(int) type];
+		}
+
+		public static MatchType FromHumanName(this MatchType type, string humanName)
+		{
+			int index = Array.FindIndex(humanNames, x => string.Equals(x, humanName, StringComparison.OrdinalIgnoreCase));
+			return index < 0 ? type : (MatchType) index;
+		}
+	}
 }

@@ -1,24 +1,16 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
-using UnityEngine;
-using UnityEngine.UI;
-using UnityEngine.Events;
-using UnityEngine.Audio;
-using UnityEngine.EventSystems;
-using InControl;
-using Staple;
-using WandWars;
-using Object = UnityEngine.Object;
-using Random = UnityEngine.Random;
-
 namespace WandWars
 {
+	/// <summary>
+	/// A file of saved data, read and written by Game.SaveLoader.
+	/// </summary>
 	public abstract class SaveFile<T> where T : SaveFile<T>, new()
 	{
+		/// <summary>Fills what a new or loaded file lacks.</summary>
 		public abstract void InitializeDefaults();
-		public void Save() { throw new NotImplementedException(); }
-	}
 
+		public void Save()
+		{
+			Game.SaveLoader.Save(this);
+		}
+	}
 }

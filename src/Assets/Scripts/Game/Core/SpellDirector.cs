@@ -1,24 +1,36 @@
-using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using UnityEngine;
-using UnityEngine.UI;
-using UnityEngine.Events;
-using UnityEngine.Audio;
-using UnityEngine.EventSystems;
-using InControl;
-using Staple;
-using WandWars;
-using Object = UnityEngine.Object;
-using Random = UnityEngine.Random;
 
 namespace WandWars
 {
+	/// <summary>
+	/// Plays cinematic events (death pauses, spell slow-downs) one after another.
+	/// </summary>
 	public class SpellDirector : Singleton<SpellDirector>
 	{
-		public CinematicEvent CurrentCinematicEvent { get; set; }
-		public void QueueCinematicEvent(CinematicEvent cinematicEvent) { throw new NotImplementedException(); }
-	}
+		private readonly Queue<CinematicEvent> queue = new Queue<CinematicEvent>();
 
+		public CinematicEvent CurrentCinematicEvent { get; private set; }
+
+		public void QueueCinematicEvent(CinematicEvent cinematicEvent)
+		{
+			queue.Enqueue(cinematicEvent);
+			if (CurrentCinematicEvent == null)
+				StartCoroutine(PlayEvents());
+		}
+
+		private IEnumerator PlayEvents()
+		{
+			while (queue.Count > 0)
+			{
+				CurrentCinematicEvent = queue.Dequeue();
+
+				// TODO after the Staple merge: pause ClockIDsToPause here (GameTime.GetClock)
+				yield return new WaitForSeconds(CurrentCinematicEvent.Duration);
+			}
+
+			CurrentCinematicEvent = null;
+		}
+	}
 }

@@ -1,26 +1,29 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using UnityEngine;
-using UnityEngine.UI;
-using UnityEngine.Events;
-using UnityEngine.Audio;
-using UnityEngine.EventSystems;
-using InControl;
-using Staple;
-using WandWars;
-using Object = UnityEngine.Object;
-using Random = UnityEngine.Random;
 
 namespace WandWars
 {
+	/// <summary>
+	/// Who owns an entity and the spells and balls it sends: player, entity and friendly-fire tag.
+	/// </summary>
 	public class SpellOwner
 	{
-		public Player Player { get; set; }
-		public GameEntity Entity { get; set; }
-		public Color Color { get; set; }
-		public void SetTag(int tag) { throw new NotImplementedException(); }
-	}
+		public SpellOwner(GameEntity entity)
+		{
+			Entity = entity;
+		}
 
+		public Player Player { get; set; }
+		public GameEntity Entity { get; private set; }
+		public int Tag { get; private set; }
+
+		public Color Color
+		{
+			get { return Player != null ? Player.Color : Entity.DefaultColor; }
+		}
+
+		public void SetTag(int tag)
+		{
+			Tag = tag;
+		}
+	}
 }

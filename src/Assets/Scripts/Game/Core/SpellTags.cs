@@ -1,24 +1,21 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
-using UnityEngine;
-using UnityEngine.UI;
-using UnityEngine.Events;
-using UnityEngine.Audio;
-using UnityEngine.EventSystems;
-using InControl;
-using Staple;
-using WandWars;
-using Object = UnityEngine.Object;
-using Random = UnityEngine.Random;
-
 namespace WandWars
 {
+	/// <summary>
+	/// Hands out the tags that keep friendly spells apart: one per player, one reserved per team.
+	/// </summary>
 	public static class SpellTags
 	{
-		public static int GetNewTag() { throw new NotImplementedException(); }
-		public static int GetAndReserveTag() { throw new NotImplementedException(); }
-	}
+		private static int lastTag;
 
+		public static int GetNewTag()
+		{
+			return ++lastTag;
+		}
+
+		// Tags are never handed out twice, so every tag stays reserved.
+		public static int GetAndReserveTag()
+		{
+			return GetNewTag();
+		}
+	}
 }

@@ -1,27 +1,22 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
-using UnityEngine;
-using UnityEngine.UI;
-using UnityEngine.Events;
-using UnityEngine.Audio;
-using UnityEngine.EventSystems;
-using InControl;
-using Staple;
-using WandWars;
-using Object = UnityEngine.Object;
-using Random = UnityEngine.Random;
 
 namespace WandWars
 {
-	public class UISettings
+	[Serializable, FullSerializer.fsObject]
+	public class UISettings : SaveFile<UISettings>
 	{
 		public bool TutorialPlayed;
 		public int[] TeamSelectionIndeces;
 		public List<Loadout> Loadouts;
 		public int CurrentLoadoutIndex;
-		public void Save() { throw new NotImplementedException(); }
-	}
 
+		public override void InitializeDefaults()
+		{
+			if (this.TeamSelectionIndeces == null)
+				this.TeamSelectionIndeces = new int[] { 0, 1, 0, 1 };
+			if (this.Loadouts == null)
+				this.Loadouts = new List<Loadout>();
+		}
+	}
 }

@@ -1,18 +1,3 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
-using UnityEngine;
-using UnityEngine.UI;
-using UnityEngine.Events;
-using UnityEngine.Audio;
-using UnityEngine.EventSystems;
-using InControl;
-using Staple;
-using WandWars;
-using Object = UnityEngine.Object;
-using Random = UnityEngine.Random;
-
 namespace WandWars
 {
 	public enum AchievementID
@@ -31,6 +16,8 @@ namespace WandWars
 		PRIME_DIRECTIVE,
 		BEAM_ME_UP_SCOTTY,
 		ZERO_TO_HERO,
-	}
 
+		// Campaign completed: "THE_" + campaign character (CampaignDirector)
+		THE_APPRENTICE,
+	}
 }

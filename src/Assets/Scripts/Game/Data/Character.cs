@@ -1,20 +1,9 @@
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using UnityEngine;
-using UnityEngine.UI;
-using UnityEngine.Events;
-using UnityEngine.Audio;
-using UnityEngine.EventSystems;
-using InControl;
-using Staple;
-using WandWars;
-using Object = UnityEngine.Object;
-using Random = UnityEngine.Random;
 
 namespace WandWars
 {
+	[Serializable]
 	public class Character
 	{
 		public string Name;
@@ -34,7 +23,7 @@ namespace WandWars
 		public bool HasCampaign;
 		public bool LockedInCampaign;
 		public int CampaignOrderIndex;
+
 		public bool Confirmed { get; set; }
 	}
-
 }

@@ -1,33 +1,41 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
-using UnityEngine;
-using UnityEngine.UI;
-using UnityEngine.Events;
-using UnityEngine.Audio;
-using UnityEngine.EventSystems;
-using InControl;
 using Staple;
-using WandWars;
-using Object = UnityEngine.Object;
-using Random = UnityEngine.Random;
+using UnityEngine;
 
 namespace WandWars
 {
+	[Serializable]
 	public class Team : IScoreProvider
 	{
+		private List<Player> players = new List<Player>();
+
 		public string Name { get; set; }
-		public FractionInt Score { get; set; }
+		public FractionInt Score { get; private set; } = new FractionInt(0);
 		public Color Color { get; set; }
 		public Color OutlineColor;
 		public Sprite HUDPortrait { get; set; }
 		public Sprite BigPortrait { get; set; }
-		public IEnumerable<Player> PlayerList { get; set; }
 		public int TeamTag { get; set; }
-		public void Reset() { throw new NotImplementedException(); }
-		public void ClearPlayers() { throw new NotImplementedException(); }
-		public void AddPlayer(Player player) { throw new NotImplementedException(); }
-	}
 
+		public IEnumerable<Player> PlayerList
+		{
+			get { return players; }
+		}
+
+		public void Reset()
+		{
+			Score = new FractionInt(0);
+		}
+
+		public void ClearPlayers()
+		{
+			players.Clear();
+		}
+
+		public void AddPlayer(Player player)
+		{
+			players.Add(player);
+		}
+	}
 }

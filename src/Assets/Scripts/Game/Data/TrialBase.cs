@@ -1,23 +1,14 @@
-using System;
 using System.Collections;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
-using UnityEngine;
-using UnityEngine.UI;
-using UnityEngine.Events;
-using UnityEngine.Audio;
-using UnityEngine.EventSystems;
-using InControl;
-using Staple;
-using WandWars;
-using Object = UnityEngine.Object;
-using Random = UnityEngine.Random;
 
 namespace WandWars
 {
+	/// <summary>
+	/// One Endless Trials challenge, driven by the match that hosts it.
+	/// </summary>
 	public abstract class TrialBase
 	{
 		public MatchBase Match;
+
 		public abstract void Start();
 		public abstract void OnTeleportedOut();
 		public abstract void OnFailure();
@@ -27,5 +18,4 @@ namespace WandWars
 		public abstract IEnumerator Prepare();
 		public abstract string[] GetStages();
 	}
-
 }
