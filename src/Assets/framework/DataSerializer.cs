@@ -1,23 +1,18 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
-using UnityEngine;
-using UnityEngine.UI;
-using UnityEngine.Events;
-using UnityEngine.Audio;
-using UnityEngine.EventSystems;
-using InControl;
-using Staple;
-using WandWars;
-using Object = UnityEngine.Object;
-using Random = UnityEngine.Random;
+using Newtonsoft.Json;
 
 namespace Staple
 {
+	/// <summary>JSON for data files and saves (public fields and properties).</summary>
 	public static class DataSerializer
 	{
-		public static T Deserialize<T>(string text) { throw new NotImplementedException(); }
-	}
+		public static T Deserialize<T>(string text)
+		{
+			return JsonConvert.DeserializeObject<T>(text);
+		}
 
+		public static string Serialize(object value)
+		{
+			return JsonConvert.SerializeObject(value, Formatting.Indented);
+		}
+	}
 }

@@ -1,26 +1,30 @@
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
-using UnityEngine;
-using UnityEngine.UI;
-using UnityEngine.Events;
-using UnityEngine.Audio;
-using UnityEngine.EventSystems;
-using InControl;
-using Staple;
-using WandWars;
-using Object = UnityEngine.Object;
-using Random = UnityEngine.Random;
 
 namespace Staple
 {
+	/// <summary>An observable "value out of max" (scores and score limits).</summary>
 	public class FractionInt
 	{
-		public FractionInt(int value) { }
-		public int Value { get; set; }
+		int value;
+
+		public FractionInt(int value)
+		{
+			this.value = value;
+		}
+
+		public int Value
+		{
+			get { return value; }
+			set
+			{
+				this.value = value;
+				if (PropertyChanged != null)
+					PropertyChanged("Value", value);
+			}
+		}
+
 		public int Max { get; set; }
+
 		public event Action<string, int> PropertyChanged;
 	}
-
 }

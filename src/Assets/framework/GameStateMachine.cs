@@ -1,24 +1,67 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using UnityEngine;
-using UnityEngine.UI;
-using UnityEngine.Events;
-using UnityEngine.Audio;
-using UnityEngine.EventSystems;
-using InControl;
-using Staple;
-using WandWars;
-using Object = UnityEngine.Object;
-using Random = UnityEngine.Random;
 
 namespace Staple
 {
 	public class GameStateMachine
 	{
-		public GameState CurrentState { get; set; }
-		public void Start(GameState state) { throw new NotImplementedException(); }
-	}
+		readonly MonoBehaviour host;
+		readonly List<IGameComponent> components;
+		Coroutine routine;
+		GameState running;
 
+		public GameStateMachine(MonoBehaviour host, List<IGameComponent> components)
+		{
+			this.host = host;
+			this.components = components;
+		}
+
+		public GameState CurrentState { get; private set; }
+
+		/// <summary>Raised just before a state's Start().</summary>
+		public event Action<GameState> StateStarting;
+
+		/// <summary>Leaves the running state (if any) and runs the given one, then its NextState chain.</summary>
+		public void Start(GameState state)
+		{
+			if (routine != null)
+				host.StopCoroutine(routine);
+			if (running != null)
+				running.End();
+			running = null;
+			routine = host.StartCoroutine(RunStates(state));
+		}
+
+		IEnumerator RunStates(GameState state)
+		{
+			for (; state != null; state = state.NextState)
+			{
+				components.ForEach(c => c.OnNextStateTransitionStarted(state));
+				if (state.Transition != null)
+					yield return host.StartCoroutine(state.Transition.In());
+
+				components.ForEach(c => c.OnBeforeSceneChanged());
+				SceneLoader.Load(state.SceneToLoad);
+				CurrentState = state;
+				components.ForEach(c => c.OnSceneChanged());
+
+				if (StateStarting != null)
+					StateStarting(state);
+				state.Start();
+				running = state;
+				components.ForEach(c => c.OnGameStateChanged(state));
+				if (state.Transition != null)
+					host.StartCoroutine(state.Transition.Out());
+
+				IEnumerator run = state.Run();
+				while (!state.Quit && run.MoveNext())
+					yield return run.Current;
+
+				running = null;
+				state.End();
+			}
+		}
+	}
 }

@@ -1,24 +1,33 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using UnityEngine;
-using UnityEngine.UI;
-using UnityEngine.Events;
-using UnityEngine.Audio;
-using UnityEngine.EventSystems;
-using InControl;
-using Staple;
-using WandWars;
-using Object = UnityEngine.Object;
-using Random = UnityEngine.Random;
 
 namespace Staple
 {
+	/// <summary>Owns the game clocks (ids 0..2), updated every frame, and pauses game time.</summary>
 	public class GameTime : SingletonBehaviour<GameTime>
 	{
-		public void Pause() { throw new NotImplementedException(); }
-		public void Unpause() { throw new NotImplementedException(); }
-	}
+		readonly Clock[] clocks = { new Clock(), new Clock(), new Clock() };
+		float previousTimeScale = 1f;
 
+		void Update()
+		{
+			foreach (Clock clock in clocks)
+				clock.Update(Time.deltaTime);
+		}
+
+		public Clock GetClock(int id)
+		{
+			return clocks[id];
+		}
+
+		public void Pause()
+		{
+			previousTimeScale = Time.timeScale;
+			Time.timeScale = 0f;
+		}
+
+		public void Unpause()
+		{
+			Time.timeScale = previousTimeScale;
+		}
+	}
 }

@@ -1,20 +1,8 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using UnityEngine;
-using UnityEngine.UI;
-using UnityEngine.Events;
-using UnityEngine.Audio;
-using UnityEngine.EventSystems;
-using InControl;
-using Staple;
-using WandWars;
-using Object = UnityEngine.Object;
-using Random = UnityEngine.Random;
 
 namespace Staple
 {
+	/// <summary>A global service notified by the GameStateMachine as states and scenes change.</summary>
 	public interface IGameComponent
 	{
 		GameObject gameObject { get; }
@@ -24,5 +12,4 @@ namespace Staple
 		void OnSceneChanged();
 		void OnNextStateTransitionStarted(GameState state);
 	}
-
 }

@@ -1,25 +1,31 @@
-using System;
-using System.Collections;
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
-using UnityEngine;
-using UnityEngine.UI;
-using UnityEngine.Events;
-using UnityEngine.Audio;
-using UnityEngine.EventSystems;
-using InControl;
-using Staple;
-using WandWars;
-using Object = UnityEngine.Object;
 using Random = UnityEngine.Random;
 
 namespace Staple
 {
 	public static class RandomUtility
 	{
-		public static T PickRandom<T>(this IList<T> self) { throw new NotImplementedException(); }
-		public static T[] Shuffle<T>(T[] array) { throw new NotImplementedException(); }
-		public static bool Bool() { throw new NotImplementedException(); }
-	}
+		public static T PickRandom<T>(this IList<T> self)
+		{
+			return self[Random.Range(0, self.Count)];
+		}
 
+		/// <summary>Shuffles the array in place and returns it.</summary>
+		public static T[] Shuffle<T>(T[] array)
+		{
+			for (int i = array.Length - 1; i > 0; i--)
+			{
+				int j = Random.Range(0, i + 1);
+				T swap = array[i];
+				array[i] = array[j];
+				array[j] = swap;
+			}
+			return array;
+		}
+
+		public static bool Bool()
+		{
+			return Random.value < 0.5f;
+		}
+	}
 }

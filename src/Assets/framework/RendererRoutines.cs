@@ -1,24 +1,33 @@
 using System;
 using System.Collections;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.Events;
-using UnityEngine.Audio;
-using UnityEngine.EventSystems;
-using InControl;
-using Staple;
-using WandWars;
-using Object = UnityEngine.Object;
-using Random = UnityEngine.Random;
 
 namespace Staple.Effects
 {
 	public static class RendererRoutines
 	{
-		public static IEnumerator BlinkColorRoutine(CanvasRenderer renderer, float blinkTime, Color from, Color to, float duration) { throw new NotImplementedException(); }
-		public static IEnumerator BlinkColorRoutine(Graphic graphic, string colorProperty, float blinkTime, Color from, Color to, float duration) { throw new NotImplementedException(); }
-	}
+		public static IEnumerator BlinkColorRoutine(CanvasRenderer renderer, float blinkTime, Color from, Color to, float duration)
+		{
+			return Blink(color => renderer.SetColor(color), blinkTime, from, to, duration);
+		}
 
+		public static IEnumerator BlinkColorRoutine(Graphic graphic, string colorProperty, float blinkTime, Color from, Color to, float duration)
+		{
+			return Blink(color => graphic.material.SetColor(colorProperty, color), blinkTime, from, to, duration);
+		}
+
+		// Alternates to, from, to, ... every blinkTime for duration, then rests on from.
+		static IEnumerator Blink(Action<Color> setColor, float blinkTime, Color from, Color to, float duration)
+		{
+			bool on = false;
+			for (float t = 0f; t < duration; t += blinkTime)
+			{
+				on = !on;
+				setColor(on ? to : from);
+				yield return new WaitForSeconds(blinkTime);
+			}
+			setColor(from);
+		}
+	}
 }

@@ -1,22 +1,9 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using UnityEngine;
-using UnityEngine.UI;
-using UnityEngine.Events;
-using UnityEngine.Audio;
-using UnityEngine.EventSystems;
-using InControl;
-using Staple;
-using WandWars;
-using Object = UnityEngine.Object;
-using Random = UnityEngine.Random;
 
 namespace Staple
 {
+	/// <summary>Empty behaviour that hosts coroutines for objects that are not behaviours themselves.</summary>
 	public class RoutineHelper : MonoBehaviour
 	{
 	}
-
 }

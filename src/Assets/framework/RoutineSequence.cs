@@ -1,26 +1,59 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using UnityEngine;
-using UnityEngine.UI;
-using UnityEngine.Events;
-using UnityEngine.Audio;
-using UnityEngine.EventSystems;
-using InControl;
-using Staple;
-using WandWars;
-using Object = UnityEngine.Object;
-using Random = UnityEngine.Random;
 
 namespace Staple
 {
-	public class RoutineSequence
+	/// <summary>Handle of a running routine (PlayerScoreDisplay keeps one; nothing reads it).</summary>
+	public class Routine
 	{
-		public RoutineSequence(MonoBehaviour owner, params IEnumerator[] routines) { }
-		public void Add(Action<MonoBehaviour> action) { throw new NotImplementedException(); }
-		public void Start() { throw new NotImplementedException(); }
-		public void Stop() { throw new NotImplementedException(); }
 	}
 
+	/// <summary>Runs routines one after another on an owner behaviour.</summary>
+	public class RoutineSequence
+	{
+		readonly MonoBehaviour owner;
+		readonly List<IEnumerator> routines;
+		Coroutine coroutine;
+
+		public RoutineSequence(MonoBehaviour owner, params IEnumerator[] routines)
+		{
+			this.owner = owner;
+			this.routines = new List<IEnumerator>(routines);
+		}
+
+		/// <summary>Appends an action, run with the owner when the sequence reaches it.</summary>
+		public void Add(Action<MonoBehaviour> action)
+		{
+			routines.Add(Call(action));
+		}
+
+		public void Start()
+		{
+			coroutine = owner.StartCoroutine(Run());
+		}
+
+		public void Stop()
+		{
+			if (coroutine != null)
+				owner.StopCoroutine(coroutine);
+		}
+
+		IEnumerator Call(Action<MonoBehaviour> action)
+		{
+			action(owner);
+			yield break;
+		}
+
+		// Steps each routine itself, so stopping the sequence stops the routine in progress too.
+		IEnumerator Run()
+		{
+			for (int i = 0; i < routines.Count; i++)
+			{
+				while (routines[i].MoveNext())
+					yield return routines[i].Current;
+			}
+		}
+	}
 }

@@ -1,19 +1,34 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using UnityEngine;
-using UnityEngine.UI;
-using UnityEngine.Events;
-using UnityEngine.Audio;
-using UnityEngine.EventSystems;
-using InControl;
-using Staple;
-using WandWars;
-using Object = UnityEngine.Object;
-using Random = UnityEngine.Random;
 
+/// <summary>Behaviour singleton: Instance is the instance that last woke up.</summary>
+public class SingletonBehaviour<T> : MonoBehaviour where T : MonoBehaviour
+{
+	public static T Instance { get; private set; }
+
+	protected virtual void Awake()
+	{
+		Instance = this as T;
+	}
+}
+
+/// <summary>Behaviour singleton created on first use when the scene has none.</summary>
 public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
 {
-	public static T Instance { get; set; }
+	static T instance;
+
+	public static T Instance
+	{
+		get
+		{
+			if (instance == null)
+				instance = FindObjectOfType<T>();
+			if (instance == null)
+			{
+				var go = new GameObject(typeof(T).Name);
+				DontDestroyOnLoad(go);
+				instance = go.AddComponent<T>();
+			}
+			return instance;
+		}
+	}
 }
