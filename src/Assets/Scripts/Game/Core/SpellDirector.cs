@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using Staple;
 using UnityEngine;
 
 namespace WandWars
@@ -25,9 +26,20 @@ namespace WandWars
 			while (queue.Count > 0)
 			{
 				CurrentCinematicEvent = queue.Dequeue();
+				int[] ids = CurrentCinematicEvent.ClockIDsToPause;
+				float[] timeScales = new float[ids.Length];
 
-				// TODO after the Staple merge: pause ClockIDsToPause here (GameTime.GetClock)
+				for (int i = 0; i < ids.Length; i++)
+				{
+					Clock clock = GameTime.Instance.GetClock(ids[i]);
+					timeScales[i] = clock.TimeScale;
+					clock.TimeScale = 0f;
+				}
+
 				yield return new WaitForSeconds(CurrentCinematicEvent.Duration);
+
+				for (int i = 0; i < ids.Length; i++)
+					GameTime.Instance.GetClock(ids[i]).TimeScale = timeScales[i];
 			}
 
 			CurrentCinematicEvent = null;
