@@ -29,7 +29,7 @@ namespace WandWars
 
 		public void Save<T>(SaveFile<T> saveFile) where T : SaveFile<T>, new()
 		{
-			File.WriteAllText(PathOf<T>(), Staple.DataSerializer.Serialize(saveFile));
+			File.WriteAllText(PathOf<T>(), DataSerializer.Serialize(saveFile));
 		}
 
 		private static string PathOf<T>()
