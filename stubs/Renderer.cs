@@ -1,33 +1,29 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
+// Stand-ins for the game's renderer effects (Unity's Bloom image effect, GameRenderer, CustomVignette, SpriteBlurTrail,
+// ImageUVAnimator): they keep the state their callers set and draw nothing.
 using UnityEngine;
-using UnityEngine.UI;
-using UnityEngine.Events;
-using UnityEngine.Audio;
-using UnityEngine.EventSystems;
-using InControl;
-using Staple;
-using WandWars;
-using Object = UnityEngine.Object;
-using Random = UnityEngine.Random;
 
 namespace UnityStandardAssets.ImageEffects
 {
 	public class Bloom : MonoBehaviour
 	{
 	}
-
 }
 
 namespace WandWars
 {
 	public class GameRenderer : SingletonBehaviour<GameRenderer>
 	{
-		public void OnSceneChanged() { throw new NotImplementedException(); }
-		public void UpdateScreenSize() { throw new NotImplementedException(); }
-		public void UpdateGameScreenScaling() { throw new NotImplementedException(); }
+		public void OnSceneChanged()
+		{
+		}
+
+		public void UpdateScreenSize()
+		{
+		}
+
+		public void UpdateGameScreenScaling()
+		{
+		}
 	}
 
 	public class SpriteBlurTrail : MonoBehaviour
@@ -39,11 +35,17 @@ namespace WandWars
 	{
 		public float chromaticAberration;
 		public float intensity;
-		public void SetMaxAbberationAndIntensity(float aberration, float intensity) { throw new NotImplementedException(); }
+		public float maxAberration;
+		public float maxIntensity;
+
+		public void SetMaxAbberationAndIntensity(float aberration, float intensity)
+		{
+			maxAberration = aberration;
+			maxIntensity = intensity;
+		}
 	}
 
 	public class ImageUVAnimator : MonoBehaviour
 	{
 	}
-
 }

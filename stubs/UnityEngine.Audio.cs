@@ -1,27 +1,23 @@
-using System;
-using System.Collections;
+// Stand-in for Unity's audio mixer (UnityEngine.Audio): exposed float parameters (SetFloat exposes a new one) and mixer groups.
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
-using UnityEngine;
-using UnityEngine.UI;
-using UnityEngine.Events;
-using UnityEngine.Audio;
-using UnityEngine.EventSystems;
-using InControl;
-using Staple;
-using WandWars;
 
 namespace UnityEngine.Audio
 {
 	public class AudioMixer : Object
 	{
-		public bool GetFloat(string name, out float value) { throw new NotImplementedException(); }
-		public bool SetFloat(string name, float value) { throw new NotImplementedException(); }
+		Dictionary<string, float> exposed = new Dictionary<string, float>();
+
+		public bool GetFloat(string name, out float value) => exposed.TryGetValue(name, out value);
+
+		public bool SetFloat(string name, float value)
+		{
+			exposed[name] = value;
+			return true;
+		}
 	}
 
 	public class AudioMixerGroup : Object
 	{
 		public AudioMixer audioMixer { get; set; }
 	}
-
 }

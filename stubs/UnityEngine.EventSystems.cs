@@ -1,24 +1,32 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
-using UnityEngine;
-using UnityEngine.UI;
-using UnityEngine.Events;
-using UnityEngine.Audio;
-using UnityEngine.EventSystems;
-using InControl;
-using Staple;
-using WandWars;
+// Stand-in for Unity's event system (UnityEngine.EventSystems): the current selection and its select/deselect callbacks.
+using System.Linq;
 
 namespace UnityEngine.EventSystems
 {
 	public class EventSystem : MonoBehaviour
 	{
 		public static EventSystem current { get; set; }
-		public bool sendNavigationEvents { get; set; }
-		public GameObject currentSelectedGameObject { get; set; }
-		public void SetSelectedGameObject(GameObject selected) { throw new NotImplementedException(); }
+		public bool sendNavigationEvents { get; set; } = true;
+		public GameObject currentSelectedGameObject { get; private set; }
+
+		void OnEnable()
+		{
+			current = this;
+		}
+
+		public void SetSelectedGameObject(GameObject selected)
+		{
+			if (selected == currentSelectedGameObject)
+				return;
+			var old = currentSelectedGameObject;
+			currentSelectedGameObject = selected;
+			if (old)
+				foreach (var h in old.components.OfType<IDeselectHandler>().ToArray())
+					h.OnDeselect(new BaseEventData());
+			if (selected)
+				foreach (var h in selected.components.OfType<ISelectHandler>().ToArray())
+					h.OnSelect(new BaseEventData());
+		}
 	}
 
 	public class BaseEventData
@@ -34,5 +42,4 @@ namespace UnityEngine.EventSystems
 	{
 		void OnDeselect(BaseEventData eventData);
 	}
-
 }

@@ -1,23 +1,28 @@
+// Stand-in for Unity's events (UnityEngine.Events): a parameterless event with runtime listeners.
 using System;
-using System.Collections;
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
-using UnityEngine;
-using UnityEngine.UI;
-using UnityEngine.Events;
-using UnityEngine.Audio;
-using UnityEngine.EventSystems;
-using InControl;
-using Staple;
-using WandWars;
 
 namespace UnityEngine.Events
 {
+	[Serializable]
 	public class UnityEvent
 	{
-		public void AddListener(Action call) { throw new NotImplementedException(); }
-		public void RemoveListener(Action call) { throw new NotImplementedException(); }
-		public void Invoke() { throw new NotImplementedException(); }
-	}
+		List<Action> calls = new List<Action>();
 
+		public void AddListener(Action call)
+		{
+			calls.Add(call);
+		}
+
+		public void RemoveListener(Action call)
+		{
+			calls.Remove(call);
+		}
+
+		public void Invoke()
+		{
+			foreach (var call in calls.ToArray())
+				call();
+		}
+	}
 }

@@ -1,39 +1,30 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
-using UnityEngine;
-using UnityEngine.UI;
-using UnityEngine.Events;
-using UnityEngine.Audio;
-using UnityEngine.EventSystems;
-using InControl;
-using Staple;
-using WandWars;
-
+// Stand-in for Unity's UI components (UnityEngine.UI): graphics, images, texts and selectables keep their state; nothing is drawn.
 namespace UnityEngine.UI
 {
+	[RequireComponent(typeof(CanvasRenderer))]
 	public class Graphic : MonoBehaviour
 	{
-		public Color color { get; set; }
+		public Color color { get; set; } = Color.white;
 		public Material material { get; set; }
-		public CanvasRenderer canvasRenderer { get; set; }
+		public CanvasRenderer canvasRenderer => GetComponent<CanvasRenderer>();
 	}
 
 	public class Image : Graphic
 	{
 		public Sprite sprite { get; set; }
-		public void SetNativeSize() { throw new NotImplementedException(); }
+
+		public void SetNativeSize()
+		{
+		}
 	}
 
 	public class Text : Graphic
 	{
-		public string text { get; set; }
+		public string text { get; set; } = "";
 	}
 
 	public class Selectable : MonoBehaviour
 	{
-		public bool interactable { get; set; }
+		public bool interactable { get; set; } = true;
 	}
-
 }
