@@ -138,7 +138,7 @@ namespace UnityEngine
 
 		public void PlayOneShot(AudioClip clip, float volumeScale)
 		{
-			oneShots = Math.Max(oneShots, clip.length);
+			oneShots = Math.Max(oneShots, clip ? clip.length : 0f);
 		}
 
 		internal void Advance(float dt)

@@ -102,6 +102,7 @@ namespace UnityEngine
 			return s;
 		}
 
+		// Done at the end of the frame, as in Unity.
 		public static void Destroy(Object obj)
 		{
 			EngineLoop.pending.Add(obj);
@@ -433,16 +434,16 @@ namespace UnityEngine
 			frame++;
 			Input.NextFrame();
 			InControl.InputManager.Update();
-			foreach (var b in GameObject.all.ToArray().SelectMany(g => g.components.ToArray()).OfType<MonoBehaviour>())
-			{
+			var behaviours = GameObject.all.SelectMany(g => g.components).OfType<MonoBehaviour>().ToArray();
+			foreach (var b in behaviours)
 				if (b.live && !b.started)
 				{
 					b.started = true;
 					Call(b, "Start");
 				}
-				if (b.live)
+			foreach (var b in behaviours)
+				if (b.live && b.started)
 					Call(b, "Update");
-			}
 			foreach (var c in routines.ToArray())
 				if (c.frame != frame)
 					c.Step();
