@@ -29,6 +29,8 @@ namespace WandWars.Example
 			Game = root.AddComponent<Game>();
 			root.AddComponent<GameTime>();
 			Game.Resources = Assets.BuildResources();
+			Hud.Build(Game);
+			Audio.Build(root);
 			root.SetActive(true);
 		}
 
@@ -71,7 +73,7 @@ namespace WandWars.Example
 		{
 			get
 			{
-				return Object.FindObjectsOfType<Text>()
+				return UnityEngine.Object.FindObjectsOfType<Text>()
 					.Where(t => !string.IsNullOrEmpty(t.text))
 					.Select(t => t.text).ToArray();
 			}

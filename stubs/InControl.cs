@@ -50,6 +50,13 @@ namespace InControl
 			devices.Add(device);
 		}
 
+		internal static void Reset()
+		{
+			devices.Clear();
+			actionSets.Clear();
+			activeDevice = null;
+		}
+
 		public static void Update()
 		{
 			tick++;

@@ -52,6 +52,7 @@ namespace UnityEngine
 		LeftArrow,
 		LeftBracket,
 		RightBracket,
+		R,
 	}
 
 	public static class Application

@@ -11,7 +11,7 @@ namespace UnityEngine
 {
 	public class Object
 	{
-		public string name;
+		public virtual string name { get; set; }
 		internal bool dying, destroyed;
 
 		public static implicit operator bool(Object o) => !ReferenceEquals(o, null) && !o.destroyed;
@@ -115,7 +115,12 @@ namespace UnityEngine
 
 		public static T FindObjectOfType<T>() where T : Object
 		{
-			return GameObject.all.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().FirstOrDefault();
+			return FindObjectsOfType<T>().FirstOrDefault();
+		}
+
+		public static T[] FindObjectsOfType<T>() where T : Object
+		{
+			return GameObject.all.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().ToArray();
 		}
 	}
 
@@ -166,6 +171,16 @@ namespace UnityEngine
 					AddComponent(r.requiredComponent);
 			var c = (Component)Activator.CreateInstance(type, true);
 			c.gameObject = this;
+			// Serialized fields are never null after Unity loads a component: events, arrays and lists start empty.
+			for (var t = type; t != typeof(Component); t = t.BaseType)
+				foreach (var f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+					if (f.GetValue(c) == null && (f.IsPublic || f.IsDefined(typeof(SerializeField))))
+					{
+						if (f.FieldType.IsArray)
+							f.SetValue(c, Array.CreateInstance(f.FieldType.GetElementType(), 0));
+						else if (f.FieldType == typeof(Events.UnityEvent) || f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>))
+							f.SetValue(c, Activator.CreateInstance(f.FieldType));
+					}
 			components.Add(c);
 			(c as MonoBehaviour)?.Sync();
 			return c;
@@ -176,6 +191,7 @@ namespace UnityEngine
 	{
 		public GameObject gameObject { get; internal set; }
 		public Transform transform => gameObject.transform;
+		public override string name { get => gameObject.name; set => gameObject.name = value; }
 		public T GetComponent<T>() => gameObject.GetComponent<T>();
 		public T GetComponentInChildren<T>() => GetComponentsInChildren<T>().FirstOrDefault();
 		public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
@@ -494,6 +510,25 @@ namespace UnityEngine
 			var root = SceneBuilder(name);
 			root.SetActive(true);
 			return root;
+		}
+
+		// Loads a host-built asset: its OnEnable runs once its fields are set, as after Unity deserializes it.
+		public static void LoadAsset(ScriptableObject asset)
+		{
+			Call(asset, "OnEnable");
+		}
+
+		// Ends the running game: every object, coroutine, input device and pending quit (a host starting anew).
+		public static void Reset()
+		{
+			foreach (var g in GameObject.all.ToArray())
+				if (g.transform.parent == null)
+					DestroyNow(g);
+			routines.Clear();
+			pending.Clear();
+			QuitRequested = false;
+			Time.timeScale = 1f;
+			InControl.InputManager.Reset();
 		}
 
 		// Marks a host-built object as a prefab asset (build it inactive, or mark it before adding components).

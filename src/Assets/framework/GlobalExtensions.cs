@@ -96,13 +96,20 @@ public static class GlobalExtensions
 		return new Vector3(self.x, self.y, 0f);
 	}
 
+	/// <summary>"#RRGGBB" for rich-text colour tags.</summary>
 	public static string ToHex(this Color self)
 	{
-		throw new NotImplementedException();
+		return string.Format("#{0:X2}{1:X2}{2:X2}", ToByte(self.r), ToByte(self.g), ToByte(self.b));
+	}
+
+	static int ToByte(float channel)
+	{
+		return Mathf.RoundToInt(Mathf.Clamp01(channel) * 255f);
 	}
 
 	public static Color MoveTowardsColor(this Color self, Color target, float maxDelta)
 	{
-		throw new NotImplementedException();
+		return new Color(Mathf.MoveTowards(self.r, target.r, maxDelta), Mathf.MoveTowards(self.g, target.g, maxDelta),
+			Mathf.MoveTowards(self.b, target.b, maxDelta), Mathf.MoveTowards(self.a, target.a, maxDelta));
 	}
 }

@@ -1,27 +1,45 @@
-using System;
-using System.Collections;
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
-using UnityEngine;
-using UnityEngine.UI;
-using UnityEngine.Events;
-using UnityEngine.Audio;
-using UnityEngine.EventSystems;
 using InControl;
-using Staple;
-using WandWars;
-using Object = UnityEngine.Object;
-using Random = UnityEngine.Random;
+using UnityEngine;
 
 namespace WandWars
 {
+	/// <summary>
+	/// Routes a device's PlayerActions to the entity it sits on. The static Enabled gate turns all player control
+	/// off while players spawn or the announcer speaks.
+	/// </summary>
 	public class PlayerInput : MonoBehaviour
 	{
-		public static bool Enabled { get; set; }
-		public static Color IdleLighBarColor { get; set; }
-		public static PlayerActions GetActionsForDevice(InputDevice device) { throw new NotImplementedException(); }
-		public static void SetAllDevicesColor(Color color) { throw new NotImplementedException(); }
-		public void Setup(InputDevice device) { throw new NotImplementedException(); }
-	}
+		private static Dictionary<InputDevice, PlayerActions> deviceActions = new Dictionary<InputDevice, PlayerActions>();
 
+		public static bool Enabled { get; set; }
+		public static Color IdleLighBarColor { get { return new Color(0.4f, 0.2f, 0.6f, 1f); } }
+
+		public InputDevice Device { get; private set; }
+		public PlayerActions Actions { get; private set; }
+
+		public static PlayerActions GetActionsForDevice(InputDevice device)
+		{
+			PlayerActions actions;
+			if (!deviceActions.TryGetValue(device, out actions))
+			{
+				actions = new PlayerActions { Device = device };
+				actions.CreateDefaultBindings();
+				deviceActions.Add(device, actions);
+			}
+			return actions;
+		}
+
+		public static void SetAllDevicesColor(Color color)
+		{
+			foreach (var device in InputManager.Devices)
+				device.SetDeviceColor(color);
+		}
+
+		public void Setup(InputDevice device)
+		{
+			Device = device;
+			Actions = GetActionsForDevice(device);
+		}
+	}
 }
