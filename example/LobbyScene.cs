@@ -24,6 +24,9 @@ namespace WandWars.Example
 			mainMenu.QuitButton = buttons.First(b => b.name == "Quit");
 			mainMenu.TutorialButton.OnSelect.AddListener(mainMenu.Tutorial);
 			mainMenu.QuitButton.OnSelect.AddListener(mainMenu.Quit);
+
+			CampaignLobby.Build(root, mainMenu);
+			TrialsLobby.Build(root, mainMenu);
 		}
 	}
 }
