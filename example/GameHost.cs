@@ -31,6 +31,7 @@ namespace WandWars.Example
 			Game.Resources = Assets.BuildResources();
 			Hud.Build(Game);
 			Audio.Build(root);
+			root.AddComponent<EntityTracker>();
 			root.SetActive(true);
 		}
 

@@ -1,27 +1,50 @@
-using System;
-using System.Collections;
+// Stand-in for the Merlinball court match: a plain team match with the ball, whose rounds go to the last team standing.
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
+using System.Linq;
 using UnityEngine;
-using UnityEngine.UI;
-using UnityEngine.Events;
-using UnityEngine.Audio;
-using UnityEngine.EventSystems;
-using InControl;
-using Staple;
-using WandWars;
-using Object = UnityEngine.Object;
-using Random = UnityEngine.Random;
 
 namespace WandWars
 {
 	public class MerlinBall : MatchBase
 	{
-		public MerlinBall(string levelName, List<Player> playerList, MatchConfig config = null) : base(levelName, playerList, config) { }
+		public MerlinBall(string levelName, List<Player> playerList, MatchConfig config = null) : base(levelName, playerList, config)
+		{
+		}
+
+		public override void Start()
+		{
+			base.Start();
+			foreach (Player player in players)
+				ConfigureScoreModule((int)player.PlayerNumber, player.Team);
+			CreateVersusScreen();
+		}
+
+		protected override void Tick()
+		{
+			EnsureBall();
+			base.Tick();
+		}
+
+		protected override bool EndRoundCondition()
+		{
+			return players.Where(x => x.HasEntities).Select(x => x.Team).Distinct().Count() <= 1;
+		}
+
+		protected override IScoreProvider FindRoundWinner()
+		{
+			Team winner = players.Where(x => x.HasEntities).Select(x => x.Team).FirstOrDefault();
+			if (winner != null)
+				winner.Score.Value++;
+			return winner;
+		}
+
+		protected override IScoreProvider FindFastForwardRoundWinner()
+		{
+			return FindRoundWinner();
+		}
 	}
 
 	public class CourtReturnTracker : MonoBehaviour
 	{
 	}
-
 }

@@ -1,25 +1,12 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
-using UnityEngine;
-using UnityEngine.UI;
-using UnityEngine.Events;
-using UnityEngine.Audio;
-using UnityEngine.EventSystems;
-using InControl;
-using Staple;
-using WandWars;
-using Object = UnityEngine.Object;
-using Random = UnityEngine.Random;
-
 namespace WandWars
 {
+	/// <summary>
+	/// A campaign cutscene's level: a spawn set each for two, three and four players.
+	/// </summary>
 	public class CutsceneLevel : Level
 	{
 		public PlayerSpawn PlayerSpawnsTwo;
 		public PlayerSpawn PlayerSpawnsThree;
 		public PlayerSpawn PlayerSpawnsFour;
 	}
-
 }

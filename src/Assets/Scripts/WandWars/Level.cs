@@ -1,32 +1,46 @@
-using System;
-using System.Collections;
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using UnityEngine;
-using UnityEngine.UI;
-using UnityEngine.Events;
-using UnityEngine.Audio;
-using UnityEngine.EventSystems;
-using InControl;
-using Staple;
-using WandWars;
-using Object = UnityEngine.Object;
-using Random = UnityEngine.Random;
 
 namespace WandWars
 {
+	/// <summary>
+	/// The arena of the loaded scene: its player spawn and power-up spawners, and the handlers told when a round starts.
+	/// </summary>
 	public class Level : MonoBehaviour
 	{
-		public static Level Instance { get; set; }
-		public static PlayerSpawn PlayerSpawn { get; set; }
-		public static Component[] PowerupSpawners { get; set; }
-		public static void StartLevel() { throw new NotImplementedException(); }
-		public static void ResetLevel() { throw new NotImplementedException(); }
-		public static void AddStartHandler(ILevelStartHandler handler) { throw new NotImplementedException(); }
+		static List<ILevelStartHandler> startHandlers = new List<ILevelStartHandler>();
+
+		public static Level Instance { get; private set; }
+		public static PlayerSpawn PlayerSpawn { get; private set; }
+		public static Component[] PowerupSpawners { get; private set; } = new Component[0];
+
 		public bool NoMusic;
 		public AudioClip Track;
 		public bool EnableCustomSpawnList;
 		public List<WeightedItem> CustomSpawnList;
-	}
 
+		void Awake()
+		{
+			Instance = this;
+			PlayerSpawn = GetComponentInChildren<PlayerSpawn>();
+		}
+
+		public static void AddStartHandler(ILevelStartHandler handler)
+		{
+			startHandlers.Add(handler);
+		}
+
+		public static void StartLevel()
+		{
+			startHandlers.RemoveAll(x => x is Object o && !o);
+			foreach (var handler in startHandlers.ToArray())
+				handler.OnLevelStart();
+		}
+
+		public static void ResetLevel()
+		{
+			foreach (var handler in Instance.GetComponentsInChildren<ILevelResetHandler>(true))
+				handler.OnLevelReset();
+		}
+	}
 }

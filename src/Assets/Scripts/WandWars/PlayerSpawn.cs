@@ -1,29 +1,43 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using UnityEngine;
-using UnityEngine.UI;
-using UnityEngine.Events;
-using UnityEngine.Audio;
-using UnityEngine.EventSystems;
-using InControl;
 using Staple;
-using WandWars;
-using Object = UnityEngine.Object;
-using Random = UnityEngine.Random;
 
 namespace WandWars
 {
+	/// <summary>
+	/// Puts characters and balls into the arena at its spawn points.
+	/// </summary>
 	public class PlayerSpawn : MonoBehaviour
 	{
 		public PlayerSpawnPoint[] SpawnPoints;
-		public PlayerSpawnPoint LastUsedSpawnPoint { get; set; }
 		public BallSpawnRuleType BallSpawnRuleType;
 		public float CharacterShowDelay;
-		public GameEntity Spawn(GameObject prefab, PlayerSpawnPoint spawnPoint = null) { throw new NotImplementedException(); }
-		public GameEntity SpawnCharacter(Player player, PlayerSpawnPoint spawnPoint, bool activateImmunity, bool useCanvasAnchor, bool hideDashCounter, bool damageModule = false) { throw new NotImplementedException(); }
-		public void SpawnBall(GameEntity entity) { throw new NotImplementedException(); }
-	}
 
+		public PlayerSpawnPoint LastUsedSpawnPoint { get; private set; }
+
+		public GameEntity Spawn(GameObject prefab, PlayerSpawnPoint spawnPoint = null)
+		{
+			LastUsedSpawnPoint = spawnPoint ?? SpawnPoints.PickRandom();
+			var character = Scene.InstantiateInScene(prefab, LastUsedSpawnPoint.transform.position);
+			return character.GetComponent<GameEntity>();
+		}
+
+		public GameEntity SpawnCharacter(Player player, PlayerSpawnPoint spawnPoint, bool activateImmunity, bool useCanvasAnchor,
+			bool hideDashCounter, bool damageModule = false)
+		{
+			GameEntity entity = Spawn(player.Character.Prefab, spawnPoint);
+			player.AddEntity(entity);
+			if (activateImmunity)
+				entity.ActivateImmunity(1f);
+			return entity;
+		}
+
+		/// <summary>Hands a new ball to the entity, or lays it at a spawn point when the entity is gone.</summary>
+		public void SpawnBall(GameEntity entity)
+		{
+			var ball = Scene.InstantiateInScene(Game.GlobalResources.BallPrefab, SpawnPoints.PickRandom().transform.position);
+			var wizard = entity as PlayerController;
+			if (wizard && wizard.gameObject.activeInHierarchy)
+				wizard.CatchSpell.Hold(ball);
+		}
+	}
 }

@@ -1,22 +1,11 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using UnityEngine;
-using UnityEngine.UI;
-using UnityEngine.Events;
-using UnityEngine.Audio;
-using UnityEngine.EventSystems;
-using InControl;
-using Staple;
-using WandWars;
-using Object = UnityEngine.Object;
-using Random = UnityEngine.Random;
 
 namespace WandWars
 {
+	/// <summary>
+	/// A place in the arena where a character appears.
+	/// </summary>
 	public class PlayerSpawnPoint : MonoBehaviour
 	{
 	}
-
 }
