@@ -5,8 +5,8 @@ using UnityEngine;
 namespace WandWars
 {
 	/// <summary>
-	/// Routes a device's PlayerActions to the entity it sits on. The static Enabled gate turns all player control
-	/// off while players spawn or the announcer speaks.
+	/// Routes a device's PlayerActions to the entity it sits on: the stick moves it, A opens the wizard's catch, B dashes
+	/// and X fires an arcane shot. The static Enabled gate turns all player control off while players spawn or the announcer speaks.
 	/// </summary>
 	public class PlayerInput : MonoBehaviour
 	{
@@ -40,6 +40,23 @@ namespace WandWars
 		{
 			Device = device;
 			Actions = GetActionsForDevice(device);
+		}
+
+		void Update()
+		{
+			if (!Enabled)
+				return;
+			var entity = GetComponent<GameEntity>();
+			entity.Move(new Vector2(Actions.Move.X, Actions.Move.Y));
+			var wizard = entity as PlayerController;
+			if (wizard == null)
+				return;
+			if (Actions.A.WasPressed)
+				wizard.CatchSpell.Catch();
+			if (Actions.B.WasPressed)
+				wizard.Dash();
+			if (Actions.X.WasPressed)
+				wizard.CastArcaneShot();
 		}
 	}
 }
