@@ -15,6 +15,7 @@ namespace WandWars.Example
 			camera.AddComponent<CameraFollow>();
 			camera.AddComponent<CustomVignette>();
 			camera.AddComponent<CameraController>();
+			camera.AddComponent<GameRenderer>();
 			camera.transform.position = new Vector3(0f, 0f, -10f);
 
 			root.gameObject.AddComponent<Pathfinding>();

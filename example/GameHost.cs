@@ -49,13 +49,15 @@ namespace WandWars.Example
 			Frames(1);
 		}
 
-		/// <summary>"wait N" runs N frames; any other line is a key name, pressed and released.</summary>
+		/// <summary>"wait N" runs N frames; "debug" starts the debug scene; any other line is a key name, pressed and released.</summary>
 		public void Feed(string line)
 		{
 			if (line.Length == 0)
 				return;
 			if (line.StartsWith("wait"))
 				Frames(int.Parse(line.Substring(4).Trim()));
+			else if (line == "debug")
+				Game.GameStateMachine.Start(new DebugScene("DebugScene"));
 			else
 				Press((KeyCode)Enum.Parse(typeof(KeyCode), line, true));
 		}
