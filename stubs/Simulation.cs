@@ -483,6 +483,7 @@ namespace WandWars
 
 		void Launch(BallInfo info)
 		{
+			catchTime = -1f;
 			HeldBalls.Remove(info);
 			info.Ball.transform.SetParent(Scene.CurrentScene);
 			info.Ball.Velocity = Direction.ToVector3() * Math.Max(BallSpeed, info.VelocityMagnitude * 1.1f);
@@ -536,7 +537,7 @@ namespace WandWars
 				if (!entity.gameObject.activeInHierarchy || ((Vector2)(entity.transform.position - transform.position)).magnitude > Radius + 0.5f)
 					continue;
 				var wizard = entity as PlayerController;
-				if (wizard != null && (!moving || wizard.CatchSpell.Catching && Owner != entity.SpellOwner))
+				if (wizard != null && (!moving || wizard.CatchSpell.Catching))
 				{
 					wizard.CatchSpell.Catch(this);
 					return;
