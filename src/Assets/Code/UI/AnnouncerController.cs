@@ -1,25 +1,38 @@
-using System;
 using System.Collections;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.Events;
-using UnityEngine.Audio;
-using UnityEngine.EventSystems;
-using InControl;
-using Staple;
-using WandWars;
-using Object = UnityEngine.Object;
-using Random = UnityEngine.Random;
 
 namespace WandWars
 {
+	/// <summary>
+	/// The round announcer: shows "ROUND N" and "FIGHT!" for a moment each.
+	/// </summary>
 	public class AnnouncerController : MonoBehaviour
 	{
-		public Coroutine AnnounceRound(int roundNumber) { throw new NotImplementedException(); }
-		public Coroutine AnnounceFight() { throw new NotImplementedException(); }
-		public void Reset() { throw new NotImplementedException(); }
-	}
+		public Text Text;
+		public float Duration = 0.8f;
 
+		public Coroutine AnnounceRound(int roundNumber)
+		{
+			return StartCoroutine(Announce("ROUND " + roundNumber));
+		}
+
+		public Coroutine AnnounceFight()
+		{
+			return StartCoroutine(Announce("FIGHT!"));
+		}
+
+		public void Reset()
+		{
+			Text.text = "";
+		}
+
+		IEnumerator Announce(string text)
+		{
+			Text.text = text;
+			yield return StartCoroutine(Text.transform.ScaleFrom(Vector3.zero, 0.3f, EaseType.BackOut));
+			yield return new WaitForSeconds(Duration);
+			Text.text = "";
+		}
+	}
 }

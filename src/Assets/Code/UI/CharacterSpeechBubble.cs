@@ -1,26 +1,26 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using UnityEngine;
-using UnityEngine.UI;
-using UnityEngine.Events;
-using UnityEngine.Audio;
-using UnityEngine.EventSystems;
-using InControl;
-using Staple;
-using WandWars;
-using Object = UnityEngine.Object;
-using Random = UnityEngine.Random;
 
 namespace WandWars
 {
+	/// <summary>
+	/// A speech bubble above a character, holding its Speech text box.
+	/// </summary>
 	public class CharacterSpeechBubble : MonoBehaviour
 	{
 		public Speech Speech;
 		public bool ClampToViewport;
-		public void SetLargeBubbleSize() { throw new NotImplementedException(); }
-		public void SetEntity(GameEntity entity) { throw new NotImplementedException(); }
-	}
+		public Vector2 LargeSize = new Vector2(400f, 120f);
+		public Vector3 Offset = new Vector3(0f, 1.2f, 0f);
 
+		public void SetLargeBubbleSize()
+		{
+			((RectTransform)transform).sizeDelta = LargeSize;
+		}
+
+		public void SetEntity(GameEntity entity)
+		{
+			transform.SetParent(entity.transform, false);
+			transform.localPosition = Offset;
+		}
+	}
 }

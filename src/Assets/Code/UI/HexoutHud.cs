@@ -1,23 +1,12 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using UnityEngine;
-using UnityEngine.UI;
-using UnityEngine.Events;
-using UnityEngine.Audio;
-using UnityEngine.EventSystems;
-using InControl;
-using Staple;
-using WandWars;
-using Object = UnityEngine.Object;
-using Random = UnityEngine.Random;
 
 namespace WandWars
 {
+	/// <summary>
+	/// The Hexout score bar: one HUDModule per player number, always on screen.
+	/// </summary>
 	public class HexoutHud : MonoBehaviour
 	{
 		public HUDModule[] Modules;
 	}
-
 }

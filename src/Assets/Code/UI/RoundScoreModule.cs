@@ -1,25 +1,32 @@
-using System;
 using System.Collections;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using UnityEngine;
-using UnityEngine.UI;
-using UnityEngine.Events;
-using UnityEngine.Audio;
-using UnityEngine.EventSystems;
-using InControl;
-using Staple;
-using WandWars;
-using Object = UnityEngine.Object;
-using Random = UnityEngine.Random;
 
 namespace WandWars
 {
+	/// <summary>
+	/// The scores shown between rounds: one HUDModule per player number.
+	/// </summary>
 	public class RoundScoreModule : MonoBehaviour
 	{
 		public HUDModule[] Modules;
-		public Coroutine Show() { throw new NotImplementedException(); }
-		public Coroutine Hide() { throw new NotImplementedException(); }
-	}
 
+		public Coroutine Show()
+		{
+			gameObject.SetActive(true);
+			return StartCoroutine(transform.ScaleFrom(Vector3.zero, 0.3f, EaseType.BackOut));
+		}
+
+		public Coroutine Hide()
+		{
+			return StartCoroutine(HideAsync());
+		}
+
+		IEnumerator HideAsync()
+		{
+			yield return new WaitForSeconds(1f);
+			yield return StartCoroutine(transform.ScaleTo(Vector3.zero, 0.2f));
+			transform.localScale = Vector3.one;
+			gameObject.SetActive(false);
+		}
+	}
 }

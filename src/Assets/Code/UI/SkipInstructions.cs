@@ -1,26 +1,27 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using UnityEngine;
-using UnityEngine.UI;
-using UnityEngine.Events;
-using UnityEngine.Audio;
-using UnityEngine.EventSystems;
-using InControl;
-using Staple;
-using WandWars;
-using Object = UnityEngine.Object;
-using Random = UnityEngine.Random;
 
 namespace WandWars
 {
+	/// <summary>
+	/// The "press to skip" prompt shown while only bots fight on, with the button of the last dead human's device.
+	/// </summary>
 	public class SkipInstructions : MonoBehaviour
 	{
 		public UIDeviceButton DeviceButton;
-		public void Show() { throw new NotImplementedException(); }
-		public void Hide() { throw new NotImplementedException(); }
-		public void PressButton() { throw new NotImplementedException(); }
-	}
 
+		public void Show()
+		{
+			gameObject.SetActive(true);
+		}
+
+		public void Hide()
+		{
+			gameObject.SetActive(false);
+		}
+
+		public void PressButton()
+		{
+			StartCoroutine(DeviceButton.transform.ScaleFrom(Vector3.one * 0.8f, 0.2f, EaseType.BackOut));
+		}
+	}
 }

@@ -1,27 +1,62 @@
 using System;
 using System.Collections;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
+using InControl;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.Events;
-using UnityEngine.Audio;
-using UnityEngine.EventSystems;
-using InControl;
-using Staple;
-using WandWars;
-using Object = UnityEngine.Object;
-using Random = UnityEngine.Random;
 
 namespace WandWars
 {
+	/// <summary>
+	/// The text box of a speech bubble: types its text out and can wait for the button of its Action.
+	/// </summary>
+	[Serializable]
 	public class Speech
 	{
+		public Text Text;
 		public UIDeviceButton Button;
 		public PlayerAction Action;
-		public Coroutine Say(string text) { throw new NotImplementedException(); }
-		public Coroutine SayAndWait(string text) { throw new NotImplementedException(); }
-		public Coroutine SayAndWaitForButton(string text) { throw new NotImplementedException(); }
-	}
+		public float LetterDelay = 0.02f;
+		public float WaitDuration = 2f;
 
+		public Coroutine Say(string text)
+		{
+			return Text.StartCoroutine(Type(text));
+		}
+
+		public Coroutine SayAndWait(string text)
+		{
+			return Text.StartCoroutine(TypeAndWait(text));
+		}
+
+		public Coroutine SayAndWaitForButton(string text)
+		{
+			return Text.StartCoroutine(TypeAndWaitForButton(text));
+		}
+
+		IEnumerator Type(string text)
+		{
+			for (int i = 1; i <= text.Length; i++)
+			{
+				Text.text = text.Substring(0, i);
+				yield return new WaitForSeconds(LetterDelay);
+			}
+		}
+
+		IEnumerator TypeAndWait(string text)
+		{
+			yield return Type(text);
+			yield return new WaitForSeconds(WaitDuration);
+			Text.text = "";
+		}
+
+		IEnumerator TypeAndWaitForButton(string text)
+		{
+			yield return Type(text);
+			Button.gameObject.SetActive(true);
+			while (!Action.WasPressed)
+				yield return null;
+			Button.gameObject.SetActive(false);
+			Text.text = "";
+		}
+	}
 }

@@ -1,24 +1,32 @@
-using System;
 using System.Collections;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.Events;
-using UnityEngine.Audio;
-using UnityEngine.EventSystems;
-using InControl;
-using Staple;
-using WandWars;
-using Object = UnityEngine.Object;
-using Random = UnityEngine.Random;
 
 namespace WandWars
 {
+	/// <summary>
+	/// The splash before a match: the contenders' names, shown for a moment.
+	/// </summary>
 	public class VersusScreen : MonoBehaviour
 	{
-		public void Prepare(MatchBase match) { throw new NotImplementedException(); }
-		public Coroutine Show() { throw new NotImplementedException(); }
-	}
+		public Text Names;
+		public float Duration = 2f;
 
+		public void Prepare(MatchBase match)
+		{
+			Names.text = string.Join(" VS ", match.Players.Select(p => p.Name));
+		}
+
+		public Coroutine Show()
+		{
+			return StartCoroutine(ShowAsync());
+		}
+
+		IEnumerator ShowAsync()
+		{
+			yield return new WaitForSeconds(Duration);
+			Destroy(gameObject);
+		}
+	}
 }
