@@ -20,6 +20,7 @@ namespace WandWars.Example
 		public GameHost(string dataPath)
 		{
 			EngineLoop.Reset();
+			Game.IGameComponents.Clear();
 			Application.persistentDataPath = dataPath;
 			EngineLoop.SceneBuilder = Scenes.Build;
 			InputManager.AttachDevice(new KeyboardDevice());

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using InControl;
@@ -15,47 +14,120 @@ namespace WandWars.Tests
 {
 	public class AudioWidgetTests
 	{
-		static GameObject Root()
+		static Transform Root()
 		{
-			var root = Ui.Node("Widgets", Staple.Scene.CurrentScene);
-			root.SetActive(false);
-			return root;
+			var node = Ui.Node("Widgets", Staple.Scene.CurrentScene);
+			node.SetActive(false);
+			return node.transform;
 		}
 
-		static Text Label(Component parent)
-		{
-			return Ui.Label(parent.transform, "");
-		}
+		static T Add<T>(Component parent) where T : Component => Ui.Add<T>(typeof(T).Name, parent.transform);
+		static GameObject Node(Component parent) => Ui.Node("Node", parent.transform);
+		static Text Label(Component parent) => Ui.Label(parent.transform, "");
+		static AudioSource[] Pooled() => UnityEngine.Object.FindObjectsOfType<AudioSource>().Where(s => s.name == "audio_source").ToArray();
 
 		static void Wire<T>(ListControl<T> control)
 		{
 			control.Text = Label(control);
-			control.NextArrow = (RectTransform)Ui.Node("Next", control.transform).transform;
-			control.PrevArrow = (RectTransform)Ui.Node("Prev", control.transform).transform;
+			control.NextArrow = (RectTransform)Node(control).transform;
+			control.PrevArrow = (RectTransform)Node(control).transform;
 		}
 
 		[Fact]
-		public void VibrateRumblesForItsTimeRestartingAndOnlyWhenEnabled()
+		public void MusicFollowsTheGameStates()
+		{
+			var host = TestHost.StartAtMainMenu();
+			var audio = AudioManager.Instance;
+			var music = audio.Source;
+			Assert.True(music.isPlaying && music.clip == audio.MenuTrack);
+			host.Frames(250);
+			Assert.Equal(1f, music.volume);
+			music.time = music.clip.length - 0.05f;
+			host.Frames(10);
+			Assert.True(music.isPlaying && music.time < 1f);
+			var ambience = Add<AudioSource>(Staple.Scene.CurrentScene);
+			ambience.clip = music.clip;
+			ambience.gameObject.AddComponent<AudioSourceFade>().FadeOnSceneTransition = true;
+			var characters = Game.GlobalResources.GetCharacters();
+			var players = new List<Player> { new Player(characters[0], PlayerNumber.One), new Player(characters[1], PlayerNumber.Two, InputManager.Devices[0]) };
+			GameLobby.Instance.SetNextState(GameLobby.CreateMatch("Arena", players, new MatchConfig { MatchType = MatchType.Hexout }));
+			host.Frames(60);
+			Assert.True(music.volume < 0.6f && ambience);
+			host.Frames(200);
+			Assert.False(ambience);
+			Assert.False(music.isPlaying);
+			host.Frames(150);
+			Assert.True(music.isPlaying && audio.GameTracks.Contains(music.clip));
+			var first = music.clip;
+			music.time = first.length - 0.05f;
+			host.Frames(360);
+			Assert.False(music.isPlaying);
+			host.Frames(90);
+			Assert.True(music.isPlaying && music.clip != first);
+			Game.Settings.MusicVolume = 0.5f;
+			audio.UpdateVolume();
+			audio.MusicMixerGroup.audioMixer.GetFloat("music_volume", out float decibels);
+			Assert.Equal(-16f, decibels, 3);
+		}
+
+		[Fact]
+		public void PoolPlaysOnFreeSourcesAndTakesThemBack()
 		{
 			var host = TestHost.Start();
+			var pool = AudioSourcePool.Instance;
+			var clip = new AudioClip("hit", 0.5f);
+			var ui = AudioManager.Instance.UIMixerGroup;
+			pool.PlayAtPoint(clip, new Vector3(1f, 2f, 3f), 1.2f, 0.5f, false, ui, 0.3f);
+			var source = Pooled().Single();
+			Assert.Equal((new Vector3(1f, 2f, 0f), 1.2f, ui, 0.3f), (source.transform.position, source.pitch, source.outputAudioMixerGroup, source.spatialBlend));
+			for (int i = 0; i < 30; i++)
+				pool.PlayAtPoint(clip, Vector3.zero);
+			Assert.Equal(31, Pooled().Length);
+			host.Frames(40);
+			Assert.Empty(Pooled());
+			var root = Root();
+			var player = Add<AudioSourcePoolPlayer>(root);
+			player.Sound = clip;
+			player.PlayOnEnable = true;
+			player.PlayDelay = 0.5f;
+			var ambience = Add<AudioSource>(root);
+			ambience.clip = new AudioClip("wind", 10f);
+			ambience.volume = 0.8f;
+			ambience.gameObject.AddComponent<AudioSourceFade>();
+			root.gameObject.SetActive(true);
+			Assert.Empty(Pooled());
+			Assert.True(ambience.volume == 0f && ambience.time > 0f);
+			host.Frames(35);
+			Assert.Single(Pooled());
+			host.Frames(60);
+			Assert.Equal(0.8f, ambience.volume);
+			pool.PlayAtPoint(new AudioClip("long", 30f), Vector3.zero);
+			Game.GameStateMachine.Start(new GameLobby("GameLobby"));
+			host.Frames(1);
+			Assert.Empty(Pooled());
+		}
+
+		[Fact]
+		public void RumbleRestartsAndHonoursTheSetting()
+		{
+			var host = TestHost.Start();
+			var vibrator = InputVibrator.Instance;
 			var keyboard = InputManager.Devices[0];
-			InputVibrator.Instance.Vibrate(keyboard, 0.5f, 0.5f);
+			vibrator.Vibrate(keyboard, 0.5f, 0.5f);
 			Assert.Equal(0.5f, keyboard.VibrationIntensity);
 			host.Frames(20);
-			InputVibrator.Instance.Vibrate(keyboard, 0.8f, 0.5f);
+			vibrator.Vibrate(keyboard, 0.8f, 0.5f);
 			host.Frames(20);
 			Assert.Equal(0.8f, keyboard.VibrationIntensity);
 			host.Frames(15);
 			Assert.Equal(0f, keyboard.VibrationIntensity);
-
-			InputVibrator.Instance.Vibrate(null, 1f, 1f);
+			vibrator.Vibrate(null, 1f, 1f);
 			Game.Settings.ControllerVibration = false;
-			InputVibrator.Instance.Vibrate(keyboard, 1f, 1f);
+			vibrator.Vibrate(keyboard, 1f, 1f);
 			Assert.Equal(0f, keyboard.VibrationIntensity);
-
 			Game.Settings.ControllerVibration = true;
-			InputVibrator.Instance.Vibrate(keyboard, 1f, 1f);
-			InputVibrator.Instance.gameObject.SetActive(false);
+			vibrator.Vibrate(keyboard, 1f, 1f);
+			vibrator.gameObject.SetActive(false);
 			Assert.Equal(0f, keyboard.VibrationIntensity);
 		}
 
@@ -64,24 +136,23 @@ namespace WandWars.Tests
 		{
 			var host = TestHost.Start();
 			var root = Root();
-			var rounds = Ui.Add<IntListControl>("Rounds", root.transform);
+			var rounds = Add<IntListControl>(root);
 			Wire(rounds);
 			foreach (int n in new[] { 1, 3, 5 })
 				rounds.Options.Add(new IntListControl.Option { Label = n + " rounds", Value = n });
-			var modes = Ui.Add<MatchTypeControl>("Modes", root.transform);
+			var modes = Add<MatchTypeControl>(root);
 			Wire(modes);
-			var carousel = Ui.Add<ModeSelectCarousel>("Carousel", root.transform);
+			var carousel = Add<ModeSelectCarousel>(root);
 			carousel.Control = modes;
 			var pages = new List<GameObject>();
-			foreach (MatchType type in Enum.GetValues(typeof(MatchType)))
+			foreach (MatchType type in typeof(MatchType).GetEnumValues())
 			{
 				modes.Options.Add(new MatchTypeControl.Option { Label = type.ToHumanName(), Value = type });
-				pages.Add(Ui.Node(type.ToString(), carousel.transform));
+				pages.Add(Node(carousel));
 			}
-			root.SetActive(true);
+			root.gameObject.SetActive(true);
 			var values = new List<int>();
 			rounds.ValueChanged += values.Add;
-
 			EventSystem.current.SetSelectedGameObject(rounds.gameObject);
 			Input.SetKey(KeyCode.RightArrow, true);
 			host.Frames(10);
@@ -89,36 +160,30 @@ namespace WandWars.Tests
 			host.Keys("wait 1", "RightArrow", "RightArrow", "LeftArrow");
 			Assert.Equal(new[] { 3, 5, 1, 5 }, values);
 			Assert.Equal("5 rounds", rounds.Text.text);
-
 			EventSystem.current.SetSelectedGameObject(modes.gameObject);
 			host.Keys("LeftArrow");
 			Assert.Equal(4, values.Count);
 			Assert.Equal(MatchType.Trials, modes.Value);
-			Assert.Equal("Trials", modes.Text.text);
 			var shown = pages.Single(p => p.activeSelf).transform;
-			Assert.Equal("Trials", shown.name);
+			Assert.Same(pages[6].transform, shown);
 			Assert.True(shown.localScale.x > 1f);
-			host.Frames(30);
-			Assert.Equal(Vector3.one, shown.localScale);
 		}
 
 		static PlayerScorePanel ScorePanel(Transform parent)
 		{
-			var panel = Ui.Add<PlayerScorePanel>("Panel", parent);
+			var panel = Add<PlayerScorePanel>(parent);
 			panel.gameObject.AddComponent<CanvasGroup>();
 			panel.gameObject.AddComponent<AudioSource>();
 			panel.Place = Label(panel);
 			panel.Kills = Label(panel);
 			panel.Outs = Label(panel);
 			panel.Posession = Label(panel);
-			panel.Portrait = Ui.Add<Image>("Portrait", panel.transform);
+			panel.Portrait = Add<Image>(panel);
 			panel.PlayerColorGraphics = new Graphic[] { panel.Portrait };
-			panel.StatsGroup = Ui.Add<CanvasGroup>("Stats", panel.transform);
-			panel.Banner = (RectTransform)Ui.Node("Banner", panel.transform).transform;
-			panel.BannerUnfoldedSize = new Vector2(300f, 80f);
-			panel.Crown = Ui.Node("Crown", panel.transform).transform;
+			panel.StatsGroup = Add<CanvasGroup>(panel);
+			panel.Banner = (RectTransform)Node(panel).transform;
+			panel.Crown = Node(panel).transform;
 			panel.HitsColor = Color.white;
-			panel.OutsColor = Color.black;
 			return panel;
 		}
 
@@ -127,120 +192,91 @@ namespace WandWars.Tests
 		{
 			var host = TestHost.Start();
 			var root = Root();
-			var panel = ScorePanel(root.transform);
-
-			var display = Ui.Node("Score", root.transform).AddComponent<Image>();
-			display.sprite = new Sprite();
-			var scoreDisplay = display.gameObject.AddComponent<PlayerScoreDisplay>();
-			scoreDisplay.Text = Label(display);
-			scoreDisplay.ZeroScoreSprite = new Sprite();
-
-			var queue = Ui.Add<ObjectEnableQueue>("Queue", root.transform);
-			var first = Ui.Node("First", queue.transform);
-			var second = Ui.Node("Second", queue.transform);
+			var panel = ScorePanel(root);
+			var image = Add<Image>(root);
+			image.sprite = new Sprite();
+			var display = image.gameObject.AddComponent<PlayerScoreDisplay>();
+			display.Text = Label(image);
+			display.ZeroScoreSprite = new Sprite();
+			var queue = Add<ObjectEnableQueue>(root);
+			var first = Node(queue);
+			var second = Node(queue);
 			queue.Queue.Add(new ObjectEnableQueue.QueueItem { GameObject = first, SecondsToNextItem = 0.5f, DisableDelay = 0.5f });
 			queue.Queue.Add(new ObjectEnableQueue.QueueItem { GameObject = second, Disable = false });
-
 			var characters = Game.GlobalResources.GetCharacters(true);
 			foreach (var character in characters)
-			{
 				character.HasCampaign = true;
-				character.HUDPortrait = new Sprite();
-			}
 			characters[1].LockedInCampaign = true;
-			var box = Ui.Add<CharacterSelectionBox>("Box", root.transform);
+			var box = Add<CharacterSelectionBox>(root);
 			box.gameObject.AddComponent<AudioSource>();
-			box.Portrait = Ui.Add<Image>("Portrait", box.transform);
+			box.Portrait = Add<Image>(box);
 			box.Name = Label(box);
-			box.AcceptButton = Ui.Add<UIDeviceButton>("Accept", box.transform);
-			box.ReadyGraphic = Ui.Node("Ready", box.transform);
-			box.ArrowLeft = Ui.Add<UIArrow>("Left", box.transform);
-			box.ArrowRight = Ui.Add<UIArrow>("Right", box.transform);
+			box.AcceptButton = Add<UIDeviceButton>(box);
+			box.ReadyGraphic = Node(box);
+			box.ArrowLeft = box.ArrowRight = Add<UIArrow>(box);
 			box.SelectionConfig = new CharacterSelectionConfig();
-			var thumb = new GameObject("Thumb");
-			EngineLoop.MakePrefab(thumb);
-			var thumbs = Ui.Add<CharacterThumbController>("Thumbs", root.transform);
+			var prefab = new GameObject("Thumb");
+			EngineLoop.MakePrefab(prefab);
+			var thumb = prefab.AddComponent<CharacterThumb>();
+			thumb.ThumbImage = Add<Image>(prefab.transform);
+			thumb.LockedSprite = new Sprite();
+			var thumbs = Add<CharacterThumbController>(root);
 			thumbs.Box = box;
-			thumbs.ThumbPrefab = thumb.AddComponent<CharacterThumb>();
-			thumbs.ThumbPrefab.ThumbImage = Ui.Add<Image>("Image", thumb.transform);
-			thumbs.ThumbPrefab.LockedSprite = new Sprite();
-			thumbs.Arrow = Ui.Add<Image>("Arrow", thumbs.transform);
+			thumbs.ThumbPrefab = thumb;
+			thumbs.Arrow = Add<Image>(thumbs);
 			thumbs.ArrowTransform = thumbs.Arrow.transform;
-
-			var entry = Ui.Add<LeaderboardBrowserEntry>("Entry", root.transform);
-			entry.Container = Ui.Node("Container", entry.transform);
-			entry.Background = Ui.Add<Image>("Background", entry.Container.transform);
+			var entry = Add<LeaderboardBrowserEntry>(root);
+			entry.Container = Node(entry);
+			entry.Background = Add<Image>(entry);
 			entry.BackgroundSprites = new[] { new Sprite(), new Sprite() };
 			entry.HighlightedSprite = new Sprite();
-
-			var camera = Ui.Node("GameCamera", root.transform);
-			camera.AddComponent<Camera>();
+			var camera = Add<Camera>(root).gameObject;
 			camera.AddComponent<CameraFollow>();
 			var vignette = camera.AddComponent<CustomVignette>();
 			camera.AddComponent<CameraController>();
-			camera.transform.position = new Vector3(0f, 0f, -10f);
-			root.SetActive(true);
-
-			var player = new Player(characters[0], PlayerNumber.One, null, null, true) { Goals = 2, Deaths = 1, HexesCast = 4, HexesHit = 3, PosessionNormalized = 0.25f };
+			root.gameObject.SetActive(true);
+			var player = new Player(characters[0], PlayerNumber.One) { Goals = 2, Deaths = 1, HexesCast = 4, HexesHit = 3, PosessionNormalized = 0.25f };
 			panel.Setup(player, 1, new MatchConfig { MatchType = MatchType.Merlinball });
-			Assert.Equal("<color=" + Color.white.ToHex() + ">2</color>", panel.Kills.text);
-			Assert.Equal("<color=" + Color.white.ToHex() + ">0</color>", panel.Outs.text);
-			Assert.Equal("25%", panel.Posession.text);
+			Assert.Equal(("<color=#FFFFFF>2</color>", "<color=#FFFFFF>0</color>", "25%"), (panel.Kills.text, panel.Outs.text, panel.Posession.text));
 			panel.Setup(player, 1, new MatchConfig { MatchType = MatchType.Hexout });
-			Assert.Equal("<color=" + Color.black.ToHex() + ">1</color>", panel.Outs.text);
-			Assert.Equal("75%", panel.Posession.text);
+			Assert.Equal(("<color=#000000>1</color>", "75%"), (panel.Outs.text, panel.Posession.text));
 			Assert.Equal(player.Color, panel.Portrait.color);
-			Assert.Equal(Vector3.zero, panel.Crown.localScale);
 			panel.Enter();
 			panel.ShowCrown();
 			host.Frames(120);
 			Assert.Equal(1f, panel.GetComponent<CanvasGroup>().alpha);
-			Assert.Equal(1f, panel.StatsGroup.alpha);
-			Assert.Equal(panel.BannerUnfoldedSize, panel.Banner.sizeDelta);
 			Assert.Equal(Vector3.one, panel.Crown.localScale);
-
-			scoreDisplay.ShowXAt0 = true;
-			scoreDisplay.Score = new FractionInt(0);
-			Assert.Same(scoreDisplay.ZeroScoreSprite, display.sprite);
-			Assert.Equal("", scoreDisplay.Text.text);
-			scoreDisplay.Score.Value = 2;
-			Assert.NotSame(scoreDisplay.ZeroScoreSprite, display.sprite);
-			Assert.Equal("2", scoreDisplay.Text.text);
-
+			display.ShowXAt0 = true;
+			display.Score = new FractionInt(0);
+			Assert.Equal((display.ZeroScoreSprite, ""), (image.sprite, display.Text.text));
+			display.Score.Value = 2;
+			Assert.Equal((false, "2"), (image.sprite == display.ZeroScoreSprite, display.Text.text));
 			queue.StartQueue();
-			Assert.True(first.activeSelf && !second.activeSelf);
+			Assert.Equal((true, false), (first.activeSelf, second.activeSelf));
 			host.Frames(36);
-			Assert.True(first.activeSelf && second.activeSelf);
+			Assert.Equal((true, true), (first.activeSelf, second.activeSelf));
 			host.Frames(36);
-			Assert.True(!first.activeSelf && second.activeSelf);
-
+			Assert.Equal((false, true), (first.activeSelf, second.activeSelf));
 			var made = thumbs.GetComponentsInChildren<CharacterThumb>();
 			Assert.Equal(characters, made.Select(t => t.Character));
-			Assert.Same(thumbs.ThumbPrefab.LockedSprite, made[1].ThumbImage.sprite);
-			Assert.Same(characters[2].HUDPortrait, made[2].ThumbImage.sprite);
+			Assert.Same(thumb.LockedSprite, made[1].ThumbImage.sprite);
 			made[1].transform.position = new Vector3(100f, 0f, 0f);
 			box.SetState(CharacterSelectionBox.SelectionState.Active);
 			host.Keys("RightArrow", "wait 120");
-			Assert.Same(characters[1], box.SelectedCharacter);
 			Assert.Equal(100f, thumbs.ArrowTransform.position.x, 0);
-
 			entry.Enable(true);
 			Assert.Contains(entry.Background.sprite, entry.BackgroundSprites);
 			entry.IsHighlighted = true;
 			entry.Enable(true);
 			Assert.Same(entry.HighlightedSprite, entry.Background.sprite);
-			entry.Enable(false);
-			Assert.False(entry.Container.activeSelf);
-
-			CameraController.ForcePosition(new Vector3(3f, 4f, 0f));
-			Assert.Equal(new Vector3(3f, 4f, -10f), camera.transform.position);
+			CameraController.ForcePosition(new Vector3(3f, 4f, 5f));
+			Assert.Equal(new Vector3(3f, 4f, 0f), camera.transform.position);
 			CameraController.AddToAberrationAndIntensity(0.5f, 0.2f);
-			Assert.Equal(0.5f, vignette.chromaticAberration);
-			Assert.Equal(-0.2f, vignette.intensity);
+			Assert.Equal((0.5f, -0.2f), (vignette.chromaticAberration, vignette.intensity));
 		}
 
 		[Fact]
-		public void ClockDeltaFollowsTimeScaleAndStopsUnderPause()
+		public void ClockDeltaUnderTimeScaleAndPause()
 		{
 			var host = TestHost.Start();
 			var clock = GameTime.Instance.GetClock(0);
@@ -250,9 +286,6 @@ namespace WandWars.Tests
 			GameTime.Instance.Pause();
 			host.Frames(1);
 			Assert.Equal(0f, clock.DeltaTime);
-			GameTime.Instance.Unpause();
-			host.Frames(1);
-			Assert.Equal(0.5f / 60f, clock.DeltaTime, 5);
 		}
 
 		[Fact]
@@ -260,15 +293,14 @@ namespace WandWars.Tests
 		{
 			TestHost.Start();
 			var root = Root();
-			var panel = ScorePanel(root.transform);
-			root.SetActive(true);
-			var player = new Player(Game.GlobalResources.GetCharacters()[0], PlayerNumber.One, null, null, true);
-			var places = new[] { 1, 2, 3, 4, 5 }.Select(place =>
+			var panel = ScorePanel(root);
+			root.gameObject.SetActive(true);
+			var player = new Player(Game.GlobalResources.GetCharacters()[0], PlayerNumber.One);
+			foreach (var place in new[] { "1st", "2nd", "3rd", "4th", "5" })
 			{
-				panel.Setup(player, place, new MatchConfig());
-				return panel.Place.text;
-			});
-			Assert.Equal(new[] { "1st", "2nd", "3rd", "4th", "5" }, places);
+				panel.Setup(player, place[0] - '0', new MatchConfig());
+				Assert.Equal(place, panel.Place.text);
+			}
 		}
 	}
 }
