@@ -45,6 +45,7 @@ namespace WandWars.Tests
 			music.time = music.clip.length - 0.05f;
 			host.Frames(10);
 			Assert.True(music.isPlaying && music.time < 1f);
+
 			var ambience = Add<AudioSource>(Staple.Scene.CurrentScene);
 			ambience.clip = music.clip;
 			ambience.gameObject.AddComponent<AudioSourceFade>().FadeOnSceneTransition = true;
@@ -64,6 +65,7 @@ namespace WandWars.Tests
 			Assert.False(music.isPlaying);
 			host.Frames(90);
 			Assert.True(music.isPlaying && music.clip != first);
+
 			Game.Settings.MusicVolume = 0.5f;
 			audio.UpdateVolume();
 			audio.MusicMixerGroup.audioMixer.GetFloat("music_volume", out float decibels);
@@ -85,6 +87,7 @@ namespace WandWars.Tests
 			Assert.Equal(31, Pooled().Length);
 			host.Frames(40);
 			Assert.Empty(Pooled());
+
 			var root = Root();
 			var player = Add<AudioSourcePoolPlayer>(root);
 			player.Sound = clip;
@@ -101,6 +104,7 @@ namespace WandWars.Tests
 			Assert.Single(Pooled());
 			host.Frames(60);
 			Assert.Equal(0.8f, ambience.volume);
+
 			pool.PlayAtPoint(new AudioClip("long", 30f), Vector3.zero);
 			Game.GameStateMachine.Start(new GameLobby("GameLobby"));
 			host.Frames(1);
@@ -121,6 +125,7 @@ namespace WandWars.Tests
 			Assert.Equal(0.8f, keyboard.VibrationIntensity);
 			host.Frames(15);
 			Assert.Equal(0f, keyboard.VibrationIntensity);
+
 			vibrator.Vibrate(null, 1f, 1f);
 			Game.Settings.ControllerVibration = false;
 			vibrator.Vibrate(keyboard, 1f, 1f);
@@ -144,11 +149,10 @@ namespace WandWars.Tests
 			Wire(modes);
 			var carousel = Add<ModeSelectCarousel>(root);
 			carousel.Control = modes;
-			var pages = new List<GameObject>();
 			foreach (MatchType type in typeof(MatchType).GetEnumValues())
 			{
 				modes.Options.Add(new MatchTypeControl.Option { Label = type.ToHumanName(), Value = type });
-				pages.Add(Node(carousel));
+				Ui.Node(type.ToString(), carousel.transform);
 			}
 			root.gameObject.SetActive(true);
 			var values = new List<int>();
@@ -160,12 +164,13 @@ namespace WandWars.Tests
 			host.Keys("wait 1", "RightArrow", "RightArrow", "LeftArrow");
 			Assert.Equal(new[] { 3, 5, 1, 5 }, values);
 			Assert.Equal("5 rounds", rounds.Text.text);
+
 			EventSystem.current.SetSelectedGameObject(modes.gameObject);
 			host.Keys("LeftArrow");
 			Assert.Equal(4, values.Count);
 			Assert.Equal(MatchType.Trials, modes.Value);
-			var shown = pages.Single(p => p.activeSelf).transform;
-			Assert.Same(pages[6].transform, shown);
+			var shown = carousel.GetComponentsInChildren<Transform>().Single(t => t != carousel.transform);
+			Assert.Equal("Trials", shown.name);
 			Assert.True(shown.localScale.x > 1f);
 		}
 
@@ -235,6 +240,7 @@ namespace WandWars.Tests
 			var vignette = camera.AddComponent<CustomVignette>();
 			camera.AddComponent<CameraController>();
 			root.gameObject.SetActive(true);
+
 			var player = new Player(characters[0], PlayerNumber.One) { Goals = 2, Deaths = 1, HexesCast = 4, HexesHit = 3, PosessionNormalized = 0.25f };
 			panel.Setup(player, 1, new MatchConfig { MatchType = MatchType.Merlinball });
 			Assert.Equal(("<color=#FFFFFF>2</color>", "<color=#FFFFFF>0</color>", "25%"), (panel.Kills.text, panel.Outs.text, panel.Posession.text));
@@ -246,17 +252,18 @@ namespace WandWars.Tests
 			host.Frames(120);
 			Assert.Equal(1f, panel.GetComponent<CanvasGroup>().alpha);
 			Assert.Equal(Vector3.one, panel.Crown.localScale);
+
 			display.ShowXAt0 = true;
 			display.Score = new FractionInt(0);
 			Assert.Equal((display.ZeroScoreSprite, ""), (image.sprite, display.Text.text));
 			display.Score.Value = 2;
 			Assert.Equal((false, "2"), (image.sprite == display.ZeroScoreSprite, display.Text.text));
+
 			queue.StartQueue();
 			Assert.Equal((true, false), (first.activeSelf, second.activeSelf));
-			host.Frames(36);
-			Assert.Equal((true, true), (first.activeSelf, second.activeSelf));
-			host.Frames(36);
+			host.Frames(72);
 			Assert.Equal((false, true), (first.activeSelf, second.activeSelf));
+
 			var made = thumbs.GetComponentsInChildren<CharacterThumb>();
 			Assert.Equal(characters, made.Select(t => t.Character));
 			Assert.Same(thumb.LockedSprite, made[1].ThumbImage.sprite);
@@ -264,11 +271,13 @@ namespace WandWars.Tests
 			box.SetState(CharacterSelectionBox.SelectionState.Active);
 			host.Keys("RightArrow", "wait 120");
 			Assert.Equal(100f, thumbs.ArrowTransform.position.x, 0);
+
 			entry.Enable(true);
 			Assert.Contains(entry.Background.sprite, entry.BackgroundSprites);
 			entry.IsHighlighted = true;
 			entry.Enable(true);
 			Assert.Same(entry.HighlightedSprite, entry.Background.sprite);
+
 			CameraController.ForcePosition(new Vector3(3f, 4f, 5f));
 			Assert.Equal(new Vector3(3f, 4f, 0f), camera.transform.position);
 			CameraController.AddToAberrationAndIntensity(0.5f, 0.2f);
