@@ -1,23 +1,16 @@
-using System;
-using System.Collections;
+// Stand-in for the platform's statistics service (the store's stats/progress API):
+// keeps the campaign progress it was last sent.
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
-using UnityEngine;
-using UnityEngine.UI;
-using UnityEngine.Events;
-using UnityEngine.Audio;
-using UnityEngine.EventSystems;
-using InControl;
-using Staple;
-using WandWars;
-using Object = UnityEngine.Object;
-using Random = UnityEngine.Random;
 
 namespace WandWars
 {
 	public static class Statistics
 	{
-		public static void UpdateGameProgress() { throw new NotImplementedException(); }
-	}
+		public static Dictionary<string, CampaignDifficulty[]> CampaignCompletion { get; private set; }
 
+		public static void UpdateGameProgress()
+		{
+			CampaignCompletion = new Dictionary<string, CampaignDifficulty[]>(Game.Progress.CampaignCompletion);
+		}
+	}
 }
