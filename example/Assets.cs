@@ -15,6 +15,7 @@ namespace WandWars.Example
 			{
 				new Stage { SceneName = "Arena", DisplayName = "Arcane Arena", Color = Color.white },
 				new Stage { SceneName = "Forest", DisplayName = "Wizard Woods", Color = Color.white },
+				new Stage { SceneName = "Random", DisplayName = "Random", Color = Color.white },
 			};
 			resources.Teams = new List<Team>
 			{

@@ -1,23 +1,34 @@
-using System;
 using System.Collections;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.Events;
-using UnityEngine.Audio;
-using UnityEngine.EventSystems;
-using InControl;
-using Staple;
-using WandWars;
-using Object = UnityEngine.Object;
-using Random = UnityEngine.Random;
 
 namespace WandWars
 {
+	/// <summary>The bot difficulty picker of a CharacterSelectionBox: Up/Down step the level, Accept keeps it, Back cancels the bot.</summary>
 	public class BotSelectionModule : MonoBehaviour
 	{
-		public void Initialize() { throw new NotImplementedException(); }
-	}
+		public Text DifficultyText;
 
+		public void Initialize()
+		{
+			gameObject.SetActive(false);
+		}
+
+		public IEnumerator Configure(MenuActions actions, CharacterSelectionConfig config)
+		{
+			gameObject.SetActive(true);
+			while (true)
+			{
+				DifficultyText.text = config.GetDifficultyString();
+				yield return null;
+				if (actions.Back.WasPressed)
+					config.Difficulty = -1;
+				if (actions.Back.WasPressed || actions.Accept.WasPressed)
+					break;
+				int step = actions.Up.WasPressed ? 10 : actions.Down.WasPressed ? -10 : 0;
+				config.Difficulty = Mathf.Clamp(config.Difficulty + step, 0, 100);
+			}
+			gameObject.SetActive(false);
+		}
+	}
 }

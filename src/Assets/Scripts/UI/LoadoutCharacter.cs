@@ -1,27 +1,21 @@
-using System;
-using System.Collections;
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using UnityEngine;
-using UnityEngine.UI;
-using UnityEngine.Events;
-using UnityEngine.Audio;
-using UnityEngine.EventSystems;
-using InControl;
-using Staple;
-using WandWars;
-using Object = UnityEngine.Object;
-using Random = UnityEngine.Random;
 
 namespace WandWars
 {
+	/// <summary>The referee beside a rule set: a preview of the named referee character holding the rule set's loadout.</summary>
 	public class LoadoutCharacter : MonoBehaviour
 	{
 		public string CharacterName;
-		public PlayerController PlayerController { get; set; }
-		public Loadout CurrentLoadout { get; set; }
 		public List<string> ShitToSay;
-		public void Create(Loadout loadout) { throw new NotImplementedException(); }
-	}
 
+		public PlayerController PlayerController { get; private set; }
+		public Loadout CurrentLoadout { get; private set; }
+
+		public void Create(Loadout loadout)
+		{
+			CurrentLoadout = loadout;
+			PlayerController = this.InstantiateAndParent(Game.GlobalResources.Characters[CharacterName].Prefab).GetComponent<PlayerController>();
+		}
+	}
 }

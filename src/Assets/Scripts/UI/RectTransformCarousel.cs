@@ -3,12 +3,14 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.UI;
 
 namespace WandWars
 {
 	/// <summary>
 	/// A horizontal carousel of MenuButtons showing one item at a time. While it is the selected object and
-	/// navigation is on, Left/Right step through its items (wrapping) and Accept selects the current one.
+	/// navigation is on, Left/Right step through its items (wrapping), Accept selects the current one and
+	/// Up/Down move the selection to the neighbouring selectable.
 	/// </summary>
 	public class RectTransformCarousel : MonoBehaviour
 	{
@@ -20,6 +22,7 @@ namespace WandWars
 
 		private List<MenuButton> buttons;
 		private MenuActions menuActions;
+		private bool wasSelected;
 
 		public List<MenuButton> Buttons
 		{
@@ -54,7 +57,10 @@ namespace WandWars
 		void Update()
 		{
 			var eventSystem = EventSystem.current;
-			if (eventSystem == null || !eventSystem.sendNavigationEvents || eventSystem.currentSelectedGameObject != gameObject || Buttons.Count == 0)
+			bool selected = eventSystem != null && eventSystem.currentSelectedGameObject == gameObject;
+			bool active = selected && wasSelected;
+			wasSelected = selected;
+			if (!active || !eventSystem.sendNavigationEvents || Buttons.Count == 0)
 				return;
 
 			if (menuActions.Left.WasPressed)
@@ -73,6 +79,23 @@ namespace WandWars
 			{
 				CurrentItem.Select();
 			}
+			else
+			{
+				Navigate(gameObject, menuActions);
+			}
+		}
+
+		/// <summary>
+		/// Up/Down select the previous/next active selectable beside this one (under the same parent), as Unity's
+		/// navigation does; the newly selected one takes input from the next frame.
+		/// </summary>
+		public static void Navigate(GameObject selected, MenuActions actions)
+		{
+			int step = actions.Down.WasPressed ? 1 : actions.Up.WasPressed ? -1 : 0;
+			var selectables = selected.transform.parent.GetComponentsInChildren<Selectable>().Select(x => x.gameObject).ToList();
+			int index = selectables.IndexOf(selected) + step;
+			if (step != 0 && index >= 0 && index < selectables.Count)
+				EventSystem.current.SetSelectedGameObject(selectables[index]);
 		}
 
 		private void Move(int step)

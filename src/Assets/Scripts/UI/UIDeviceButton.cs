@@ -1,24 +1,22 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
+using InControl;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.Events;
-using UnityEngine.Audio;
-using UnityEngine.EventSystems;
-using InControl;
-using Staple;
-using WandWars;
-using Object = UnityEngine.Object;
-using Random = UnityEngine.Random;
 
 namespace WandWars
 {
+	/// <summary>Shows the glyph of a control (ControlType) for the kind of device given: keyboard, PlayStation or Xbox.</summary>
+	[RequireComponent(typeof(Image))]
 	public class UIDeviceButton : MonoBehaviour
 	{
 		public InputControlType ControlType;
-		public void SetInputDevice(InputDevice device) { throw new NotImplementedException(); }
-	}
 
+		public void SetInputDevice(InputDevice device)
+		{
+			GlobalResources.DeviceButtonSpriteSet set;
+			if (!Game.GlobalResources.DeviceButtonSpriteSets.TryGetValue(ControlType, out set))
+				return;
+			string name = device.Name.ToLower();
+			GetComponent<Image>().sprite = name.StartsWith("keyboard") ? set.Keyboard : name.Contains("playstation") ? set.PlayStation : set.XBoxController;
+		}
+	}
 }

@@ -1,23 +1,16 @@
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
-using UnityEngine;
-using UnityEngine.UI;
-using UnityEngine.Events;
-using UnityEngine.Audio;
-using UnityEngine.EventSystems;
-using InControl;
 using Staple;
-using WandWars;
-using Object = UnityEngine.Object;
-using Random = UnityEngine.Random;
 
 namespace WandWars
 {
 	public static class DemoDirector
 	{
-		public static void StartDemo() { throw new NotImplementedException(); }
+		/// <summary>Starts the tutorial (from the main menu's Tutorial button).</summary>
+		public static void StartDemo()
+		{
+			GameLobby.Instance.CreateTutorialState();
+		}
+
 		public static GameState CreateTrialsState() { throw new NotImplementedException(); }
 	}
 
