@@ -1,12 +1,29 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using WandWars.Example;
 using Xunit;
 
 namespace WandWars.Tests
 {
 	public class CampaignTests
 	{
+		static void Until(GameHost host, Func<bool> condition)
+		{
+			for (int i = 0; i < 1500 && !condition(); i++)
+				host.Frames(1);
+			Assert.True(condition());
+		}
+
+		// The round has begun once the players have control.
+		static void Kill(GameHost host, Player player)
+		{
+			Until(host, () => PlayerInput.Enabled && player.HasEntities);
+			host.Frames(2);
+			player.PrimaryEntity.Die(null, true);
+		}
+
 		[Fact]
 		public void SavedProgressAndSettingsSurviveARestart()
 		{
