@@ -35,6 +35,8 @@ namespace WandWars.Example
 				Character("The Demon", "demon", false, 1, resources),
 				Character("The Challenger", "challenger", false, 2, resources),
 				Character("The Referee", "referee", false, 3, resources),
+				NotPlayable(Character("The Referee", "referee1", false, 3, resources)),
+				NotPlayable(Character("The Referee", "referee2", false, 3, resources)),
 			});
 			Serialize(resources, "_deviceButtonSpriteSets", new GlobalResources.DeviceButtonSpriteSet[0]);
 			Serialize(resources, "_emojis", new Emoji[0]);
@@ -49,6 +51,13 @@ namespace WandWars.Example
 				Name = name, ShortName = shortName, HasCampaign = hasCampaign, CampaignOrderIndex = index, Color = Color.white,
 				Prefab = Wizard<PlayerController>(name, resources).gameObject, GhostPrefab = Ghost(name + " Ghost"),
 			};
+		}
+
+		// The other referees of the rules carousel: not in the character select.
+		static Character NotPlayable(Character character)
+		{
+			character.Locked = character.IsNotPlayable = true;
+			return character;
 		}
 
 		static void BuildPrefabs(GlobalResources resources)

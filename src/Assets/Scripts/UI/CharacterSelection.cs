@@ -86,7 +86,10 @@ namespace WandWars
 				var owner = boxes.FirstOrDefault(x => x.State != CharacterSelectionBox.SelectionState.Inactive && !x.SelectionConfig.IsBot && x.Device == InputManager.ActiveDevice);
 				var device = InputManager.Devices.FirstOrDefault(d => d.Action1.WasPressed && boxes.All(x => x.State == CharacterSelectionBox.SelectionState.Inactive || x.Device != d));
 				if (free != null && device != null)
+				{
+					yield return null;
 					Join(free, device);
+				}
 				else if (free != null && owner != null && menuActions.Action3.WasPressed)
 					yield return AddBot(free, owner);
 				yield return null;
