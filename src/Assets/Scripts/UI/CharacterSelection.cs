@@ -14,7 +14,7 @@ namespace WandWars
 	/// </summary>
 	public class CharacterSelection : Panel
 	{
-		protected CharacterSelectionBox[] boxes;
+		private CharacterSelectionBox[] boxes;
 
 		protected override void Awake()
 		{
@@ -22,7 +22,6 @@ namespace WandWars
 			boxes = GetComponentsInChildren<CharacterSelectionBox>(true);
 			foreach (var box in boxes)
 			{
-				box.SelectionConfig = new CharacterSelectionConfig();
 				box.PressedBack += PressedBack;
 				box.ReadyToFight += ReadyToFight;
 			}

@@ -93,9 +93,9 @@ namespace WandWars
 		{
 			int step = actions.Down.WasPressed ? 1 : actions.Up.WasPressed ? -1 : 0;
 			var selectables = selected.transform.parent.GetComponentsInChildren<Selectable>().Select(x => x.gameObject).ToList();
-			int index = selectables.IndexOf(selected) + step;
-			if (step != 0 && index >= 0 && index < selectables.Count)
-				EventSystem.current.SetSelectedGameObject(selectables[index]);
+			int index = selectables.IndexOf(selected);
+			if (index >= 0 && index + step >= 0 && index + step < selectables.Count)
+				EventSystem.current.SetSelectedGameObject(selectables[index + step]);
 		}
 
 		private void Move(int step)
