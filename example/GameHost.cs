@@ -28,6 +28,7 @@ namespace WandWars.Example
 			root.SetActive(false);
 			Game = root.AddComponent<Game>();
 			root.AddComponent<GameTime>();
+			root.AddComponent<AchievementManager>();
 			Game.Resources = Assets.BuildResources();
 			Hud.Build(Game);
 			Audio.Build(root);

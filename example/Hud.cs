@@ -86,6 +86,8 @@ namespace WandWars.Example
 			var panel = Prefab("PlayerScorePanel").AddComponent<PlayerScorePanel>();
 			panel.gameObject.AddComponent<CanvasGroup>();
 			panel.gameObject.AddComponent<AudioSource>();
+			panel.HitsColor = Color.white;
+			panel.OutsColor = new Color(1f, 0.3f, 0.3f);
 			panel.Place = Ui.Label(panel.transform, "");
 			panel.Portrait = Ui.Add<Image>("Portrait", panel.transform);
 			panel.StatsGroup = Ui.Add<CanvasGroup>("Stats", panel.transform);
