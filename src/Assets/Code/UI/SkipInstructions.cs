@@ -11,6 +11,7 @@ namespace WandWars
 
 		public void Show()
 		{
+			DeviceButton.transform.localScale = Vector3.one;
 			gameObject.SetActive(true);
 		}
 
@@ -21,7 +22,7 @@ namespace WandWars
 
 		public void PressButton()
 		{
-			StartCoroutine(DeviceButton.transform.ScaleFrom(Vector3.one * 0.8f, 0.2f, EaseType.BackOut));
+			DeviceButton.transform.localScale = Vector3.one * 0.8f;
 		}
 	}
 }
