@@ -1,22 +1,72 @@
+// Stand-in for the online Trials leaderboard service: keeps the ranks sent to it, ranks them by score and answers
+// from them at once; while not ready (signed out) its requests are never answered.
 using System;
-using System.Collections;
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
-using UnityEngine;
-using UnityEngine.UI;
-using UnityEngine.Events;
-using UnityEngine.Audio;
-using UnityEngine.EventSystems;
-using InControl;
-using Staple;
-using WandWars;
-using Object = UnityEngine.Object;
-using Random = UnityEngine.Random;
+using System.Linq;
 
 namespace WandWars.Networking
 {
-	public static class NamespaceMarker
+	public class LeaderboardService : ILeaderboard
 	{
-	}
+		public string UserName = "Player";
+		public List<string> Friends = new List<string>();
+		List<WWRank> ranks = new List<WWRank>();
 
+		public string Name { get { return "Leaderboard"; } }
+		public bool IsReady { get; set; }
+
+		public void Init()
+		{
+			IsReady = true;
+		}
+
+		AsyncRequest<T> Answer<T>(T data)
+		{
+			var request = new AsyncRequest<T>();
+			if (IsReady)
+				request.Resolve(AsyncRequest.ResultType.Success, data);
+			return request;
+		}
+
+		public AsyncRequest<int> GetEntryCount()
+		{
+			return Answer(ranks.Count);
+		}
+
+		public AsyncRequest<bool> UpdateScore(WWRank rank)
+		{
+			int old = ranks.FindIndex(r => r.Username == rank.Username);
+			bool better = old < 0 || ranks[old].Score < rank.Score;
+			if (better)
+			{
+				if (old >= 0)
+					ranks.RemoveAt(old);
+				ranks.Add(rank);
+				ranks = ranks.OrderByDescending(r => r.Score).Select((r, i) => { r.Rank = i + 1; return r; }).ToList();
+			}
+			return Answer(better);
+		}
+
+		public AsyncRequest<WWRank[]> GetUserRank()
+		{
+			return Answer(ranks.Where(r => r.Username == UserName).ToArray());
+		}
+
+		public AsyncRequest<WWRank[]> GetFriendEntries(int start, int end)
+		{
+			return Answer(ranks.Where(r => r.Username == UserName || Friends.Contains(r.Username)).ToArray());
+		}
+
+		public AsyncRequest<WWRank[]> GetGlobalEntries(int start, int end)
+		{
+			return Answer(ranks.Where(r => r.Rank >= start && r.Rank <= end).ToArray());
+		}
+
+		public AsyncRequest<WWRank[]> GetGlobalEntriesAroundUser(int pageSize)
+		{
+			int user = ranks.FindIndex(r => r.Username == UserName);
+			int start = Math.Clamp(user - pageSize / 2, 0, Math.Max(0, ranks.Count - pageSize));
+			return Answer(user < 0 ? new WWRank[0] : ranks.Skip(start).Take(pageSize).ToArray());
+		}
+	}
 }

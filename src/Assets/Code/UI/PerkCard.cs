@@ -1,26 +1,19 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.Events;
-using UnityEngine.Audio;
-using UnityEngine.EventSystems;
-using InControl;
-using Staple;
-using WandWars;
-using Object = UnityEngine.Object;
-using Random = UnityEngine.Random;
 
 namespace WandWars
 {
 	public class PerkCard : MonoBehaviour
 	{
-		public PerkMetaData PerkMetaData { get; set; }
 		public Image Image;
+		public Sprite BackSprite;
 		public ScalingEffect ScalingEffect;
-		public void SetToBackSprite() { throw new NotImplementedException(); }
-	}
 
+		public PerkMetaData PerkMetaData { get; set; }
+
+		public void SetToBackSprite()
+		{
+			Image.sprite = BackSprite;
+		}
+	}
 }

@@ -1,23 +1,23 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using UnityEngine;
-using UnityEngine.UI;
-using UnityEngine.Events;
-using UnityEngine.Audio;
-using UnityEngine.EventSystems;
-using InControl;
-using Staple;
-using WandWars;
-using Object = UnityEngine.Object;
-using Random = UnityEngine.Random;
 
 namespace WandWars
 {
-	public class ScalingEffect
+	/// <summary>
+	/// Pops its object to PopScale, then eases it back to its normal size.
+	/// </summary>
+	public class ScalingEffect : MonoBehaviour
 	{
-		public void Scale() { throw new NotImplementedException(); }
-	}
+		public float PopScale = 1.2f;
+		public float Speed = 2f;
 
+		public void Scale()
+		{
+			transform.localScale = Vector3.one * PopScale;
+		}
+
+		void Update()
+		{
+			transform.localScale = Vector3.MoveTowards(transform.localScale, Vector3.one, Time.unscaledDeltaTime * Speed);
+		}
+	}
 }

@@ -1,23 +1,16 @@
-using System;
-using System.Collections;
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
-using UnityEngine;
-using UnityEngine.UI;
-using UnityEngine.Events;
-using UnityEngine.Audio;
-using UnityEngine.EventSystems;
-using InControl;
 using Staple;
-using WandWars;
-using Object = UnityEngine.Object;
-using Random = UnityEngine.Random;
 
 namespace WandWars
 {
+	/// <summary>
+	/// Directs the Endless Trials: makes the match state of a challenge.
+	/// </summary>
 	public static class ArcadeDirector
 	{
-		public static GameState LoadChallenge(List<Player> players, bool flag) { throw new NotImplementedException(); }
+		public static GameState LoadChallenge(List<Player> players, bool newRun)
+		{
+			return new Trials(new TrialTutorial(), players);
+		}
 	}
-
 }

@@ -18,7 +18,11 @@ namespace WandWars
 	public static class DemoDirector
 	{
 		public static void StartDemo() { throw new NotImplementedException(); }
-		public static GameState CreateTrialsState() { throw new NotImplementedException(); }
+		public static GameState CreateTrialsState()
+		{
+			var player = new Player(CampaignDirector.Character, PlayerNumber.One, InputManager.ActiveDevice);
+			return ArcadeDirector.LoadChallenge(new List<Player> { player }, true);
+		}
 	}
 
 }

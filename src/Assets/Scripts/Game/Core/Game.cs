@@ -16,8 +16,8 @@ namespace WandWars
 		public static GlobalResources GlobalResources { get; private set; }
 		public static GameProgress Progress { get; private set; }
 		public static GameScoreSave ScoreSave { get; private set; }
-		public static ILeaderboard Leaderboard { get; set; }
-		public static bool LeaderboardAvailable { get { return Leaderboard != null; } }
+		public static ILeaderboard Leaderboard { get; private set; }
+		public static bool LeaderboardAvailable { get { return Leaderboard != null && Leaderboard.IsReady; } }
 		public static GameState State { get { return GameStateMachine.CurrentState; } }
 		public static GameStateMachine GameStateMachine { get; private set; }
 		public static List<IGameComponent> IGameComponents { get; private set; }
@@ -62,6 +62,8 @@ namespace WandWars
 			UISettings = loader.Get<UISettings>();
 			Progress = loader.Get<GameProgress>();
 			ScoreSave = loader.Get<GameScoreSave>();
+			Leaderboard = new Networking.LeaderboardService();
+			Leaderboard.Init();
 
 			foreach (var component in IGameComponents)
 				component.OnStart();
