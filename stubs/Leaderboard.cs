@@ -1,5 +1,5 @@
 // Stand-in for the online Trials leaderboard service: keeps the ranks sent to it, ranks them by score and answers
-// from them at once; while not ready (signed out) its requests are never answered.
+// every request from them at once; ready once initialised.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -13,7 +13,7 @@ namespace WandWars.Networking
 		List<WWRank> ranks = new List<WWRank>();
 
 		public string Name { get { return "Leaderboard"; } }
-		public bool IsReady { get; set; }
+		public bool IsReady { get; private set; }
 
 		public void Init()
 		{
@@ -23,8 +23,7 @@ namespace WandWars.Networking
 		AsyncRequest<T> Answer<T>(T data)
 		{
 			var request = new AsyncRequest<T>();
-			if (IsReady)
-				request.Resolve(AsyncRequest.ResultType.Success, data);
+			request.Resolve(AsyncRequest.ResultType.Success, data);
 			return request;
 		}
 

@@ -3,12 +3,137 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using WandWars.Example;
+using WandWars.Networking;
 using Xunit;
 
 namespace WandWars.Tests
 {
 	public class TrialsTests
 	{
+		static GameHost AtTrialsSelect()
+		{
+			var host = TestHost.StartAtMainMenu();
+			host.Keys("LeftArrow", "C", "wait 60");
+			return host;
+		}
+
+		static LeaderboardService Board(int from, int to)
+		{
+			var board = (LeaderboardService)Game.Leaderboard;
+			for (int i = from; i <= to; i++)
+				board.UpdateScore(new WWRank { Score = 1000 * i, TrialNumber = i, Username = "Wizard" + i, CharacterID = "demon" });
+			return board;
+		}
+
+		static int[] ShownRanks()
+		{
+			return Object.FindObjectsOfType<LeaderboardBrowserEntry>().Where(e => e.Container.activeSelf)
+				.Select(e => int.Parse(e.Rank.text.TrimEnd('.'))).OrderBy(r => r).ToArray();
+		}
+
+		static int[] Ranks(int from, int to)
+		{
+			return Enumerable.Range(from, to - from + 1).ToArray();
+		}
+
+		/// <summary>A signed-in service whose answers never come.</summary>
+		class SilentBoard : ILeaderboard
+		{
+			public string Name { get { return "silent"; } }
+			public bool IsReady { get; set; }
+			public void Init() { }
+			public AsyncRequest<int> GetEntryCount() { return new AsyncRequest<int>(); }
+			public AsyncRequest<bool> UpdateScore(WWRank rank) { return new AsyncRequest<bool>(); }
+			public AsyncRequest<WWRank[]> GetUserRank() { return new AsyncRequest<WWRank[]>(); }
+			public AsyncRequest<WWRank[]> GetFriendEntries(int start, int end) { return new AsyncRequest<WWRank[]>(); }
+			public AsyncRequest<WWRank[]> GetGlobalEntries(int start, int end) { return new AsyncRequest<WWRank[]>(); }
+			public AsyncRequest<WWRank[]> GetGlobalEntriesAroundUser(int pageSize) { return new AsyncRequest<WWRank[]>(); }
+		}
+
+		[Fact]
+		public void LeaderboardBrowserShowsTheBoardsAndBackReturnsToTheBox()
+		{
+			var host = AtTrialsSelect();
+			var board = Board(1, 20);
+			board.UpdateScore(new WWRank { Score = 50000, Username = "Archmage Of The Endless Trials", CharacterID = "demon" });
+			board.UpdateScore(new WWRank { Score = 8500, Username = board.UserName, CharacterID = "apprentice" });
+			board.Friends.Add("Wizard3");
+			var select = Object.FindObjectOfType<TrialsCharacterSelection>();
+			var box = select.GetComponentInChildren<CharacterSelectionBox>();
+			Assert.True(select.LeaderboardButton.gameObject.activeSelf);
+
+			host.Keys("V", "wait 40");
+			Assert.Equal(Ranks(10, 17), ShownRanks());
+			var highlighted = Object.FindObjectsOfType<LeaderboardBrowserEntry>().Single(e => e.Container.activeSelf && e.IsHighlighted);
+			Assert.Equal("14.", highlighted.Rank.text);
+			Assert.Same(highlighted.HighlightedSprite, highlighted.Background.sprite);
+			Assert.Equal(CharacterSelectionBox.SelectionState.Frozen, box.State);
+
+			host.Keys("RightArrow", "wait 40");
+			Assert.Equal(new[] { 14, 20 }, ShownRanks());
+			host.Keys("RightArrow", "wait 40");
+			Assert.Equal(Ranks(1, 8), ShownRanks());
+			Assert.True(TestHost.Shows("Archmage Of The E..."));
+
+			host.Keys("X", "wait 5");
+			Assert.False(select.LeaderboardBrowser.Enabled);
+			Assert.Equal(CharacterSelectionBox.SelectionState.Active, box.State);
+
+			Game.Leaderboard = new SilentBoard();
+			host.Keys("X", "wait 60", "C", "wait 60", "V", "wait 10");
+			Assert.Equal("TrialsCharacterSelection", GameHost.PanelName);
+			Assert.False(select.LeaderboardButton.gameObject.activeSelf);
+			Assert.False(select.LeaderboardBrowser.Enabled);
+		}
+
+		[Fact]
+		public void LeaderboardPagesStayWithinTheBoard()
+		{
+			var host = AtTrialsSelect();
+			var board = Board(1, 5);
+			var browser = Object.FindObjectOfType<TrialsCharacterSelection>().LeaderboardBrowser;
+			host.Keys("V", "wait 20", "LeftArrow", "wait 40");
+			Assert.Equal(Ranks(1, 5), ShownRanks());
+			host.Keys("DownArrow", "wait 20");
+			Assert.Equal(Ranks(1, 5), ShownRanks());
+			Assert.False(browser.UpArrow.gameObject.activeSelf || browser.DownArrow.gameObject.activeSelf);
+
+			Board(6, 20);
+			host.Keys("LeftArrow", "RightArrow", "wait 40");
+			Assert.Equal(Ranks(1, 8), ShownRanks());
+			host.Keys("UpArrow", "wait 20");
+			Assert.Equal(Ranks(1, 8), ShownRanks());
+			Assert.False(browser.UpArrow.gameObject.activeSelf);
+			host.Keys("DownArrow", "wait 40", "DownArrow", "wait 40");
+			Assert.Equal(Ranks(17, 20), ShownRanks());
+			Assert.False(browser.DownArrow.gameObject.activeSelf);
+			host.Keys("DownArrow", "wait 20");
+			Assert.Equal(Ranks(17, 20), ShownRanks());
+			host.Keys("UpArrow", "wait 40");
+			Assert.Equal(Ranks(9, 16), ShownRanks());
+		}
+
+		[Fact]
+		public void AnUnansweredRequestTimesOutIntoAnEmptyPage()
+		{
+			var host = AtTrialsSelect();
+			Game.Leaderboard = new SilentBoard { IsReady = true };
+			var browser = Object.FindObjectOfType<TrialsCharacterSelection>().LeaderboardBrowser;
+			browser.AsyncResultTimeout = 1f;
+			host.Keys("V", "X", "wait 20");
+			Assert.Equal(LeaderboardBrowser.LeaderboardState.Loading, browser.State);
+			Assert.True(browser.Enabled);
+			host.Frames(2 * 60);
+			Assert.True(TestHost.Shows("Loading..."));
+
+			host.Frames(60);
+			Assert.Equal(LeaderboardBrowser.LeaderboardState.Normal, browser.State);
+			Assert.Empty(ShownRanks());
+			Assert.False(TestHost.Shows("Loading..."));
+			host.Keys("X", "wait 5");
+			Assert.False(browser.Enabled);
+		}
+
 		static Perk NewPerk()
 		{
 			return new Perk { MetaData = new PerkMetaData { Image = new Sprite() } };

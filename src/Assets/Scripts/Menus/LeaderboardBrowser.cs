@@ -292,7 +292,7 @@ namespace WandWars
 		
 		void RefreshArrows()
 		{
-            if (this.ranks != null && this.leaderboardSize > this.PageSize)
+            if (this.ranks?.Length > 0 && this.leaderboardSize > this.PageSize)
             {
     			UpArrow.gameObject.SetActive(this.ranks[0].Rank != 1);
     			DownArrow.gameObject.SetActive(this.ranks[0].Rank + this.PageSize < this.leaderboardSize);

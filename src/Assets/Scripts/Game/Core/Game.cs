@@ -16,7 +16,7 @@ namespace WandWars
 		public static GlobalResources GlobalResources { get; private set; }
 		public static GameProgress Progress { get; private set; }
 		public static GameScoreSave ScoreSave { get; private set; }
-		public static ILeaderboard Leaderboard { get; private set; }
+		public static ILeaderboard Leaderboard { get; set; }
 		public static bool LeaderboardAvailable { get { return Leaderboard != null && Leaderboard.IsReady; } }
 		public static GameState State { get { return GameStateMachine.CurrentState; } }
 		public static GameStateMachine GameStateMachine { get; private set; }
