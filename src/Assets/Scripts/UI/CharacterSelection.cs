@@ -14,7 +14,7 @@ namespace WandWars
 	/// </summary>
 	public class CharacterSelection : Panel
 	{
-		protected CharacterSelectionBox[] boxes;
+		private CharacterSelectionBox[] boxes;
 
 		protected override void Awake()
 		{
@@ -22,7 +22,6 @@ namespace WandWars
 			boxes = GetComponentsInChildren<CharacterSelectionBox>(true);
 			foreach (var box in boxes)
 			{
-				box.SelectionConfig = new CharacterSelectionConfig();
 				box.PressedBack += PressedBack;
 				box.ReadyToFight += ReadyToFight;
 			}
@@ -86,7 +85,10 @@ namespace WandWars
 				var owner = boxes.FirstOrDefault(x => x.State != CharacterSelectionBox.SelectionState.Inactive && !x.SelectionConfig.IsBot && x.Device == InputManager.ActiveDevice);
 				var device = InputManager.Devices.FirstOrDefault(d => d.Action1.WasPressed && boxes.All(x => x.State == CharacterSelectionBox.SelectionState.Inactive || x.Device != d));
 				if (free != null && device != null)
+				{
+					yield return null;
 					Join(free, device);
+				}
 				else if (free != null && owner != null && menuActions.Action3.WasPressed)
 					yield return AddBot(free, owner);
 				yield return null;
