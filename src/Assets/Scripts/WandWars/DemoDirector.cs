@@ -1,4 +1,5 @@
-using System;
+using System.Collections.Generic;
+using InControl;
 using Staple;
 
 namespace WandWars
@@ -11,7 +12,11 @@ namespace WandWars
 			GameLobby.Instance.CreateTutorialState();
 		}
 
-		public static GameState CreateTrialsState() { throw new NotImplementedException(); }
+		public static GameState CreateTrialsState()
+		{
+			var player = new Player(CampaignDirector.Character, PlayerNumber.One, InputManager.ActiveDevice);
+			return ArcadeDirector.LoadChallenge(new List<Player> { player }, true);
+		}
 	}
 
 }
