@@ -25,6 +25,69 @@ namespace WandWars.Tests
 		}
 
 		[Fact]
+		public void CampaignRunsFromTheSelectThroughDialogueRetryAndWinToTheCutscene()
+		{
+			var host = TestHost.StartAtMainMenu();
+			host.Keys("LeftArrow", "LeftArrow", "C", "wait 30");
+			Assert.True(TestHost.Shows("The Apprentice"));
+			host.Keys("C", "wait 60");
+			var match = Assert.IsType<Deathmatch>(Game.State);
+			Assert.Equal("Arena", match.LevelName);
+			Assert.Equal(new[] { "The Apprentice", "The Demon" }, match.Players.Select(p => p.Name));
+			Assert.Same(CampaignDirector.Player, match.Players[0]);
+			Assert.Equal(20, match.Players[1].BotDifficulty);
+
+			Until(host, () => TestHost.Shows("Your first lesson, apprentice!"));
+			host.Frames(120);
+			Assert.True(TestHost.Shows("Your first lesson, apprentice!"));
+			host.Keys("C");
+			Until(host, () => TestHost.Shows("Bring it on."));
+			host.Keys("wait 5", "C");
+			Kill(host, match.Players[0]);
+			Until(host, () => TestHost.Shows("> Retry"));
+			Assert.True(TestHost.Shows("Quit"));
+			Assert.Equal(0, CampaignDirector.Session.LevelIndex);
+
+			host.Keys("C");
+			Until(host, () => Game.State != match && Game.State is Deathmatch);
+			match = (Deathmatch)Game.State;
+			Assert.Equal(1, CampaignDirector.CampaignLevel.NumberOfRetries);
+			Kill(host, match.Players[1]);
+			Assert.False(TestHost.Shows("Your first lesson, apprentice!"));
+			Until(host, () => TestHost.Shows("> Continue"));
+			Assert.Equal(1, CampaignDirector.Session.LevelIndex);
+			Assert.True(CampaignDirector.Session.Points > 0 && CampaignDirector.Session.Time > 0);
+			Assert.Equal(1, Game.Progress.GetCampaignSession("apprentice", CampaignDifficulty.Normal).LevelIndex);
+
+			host.Keys("C");
+			Until(host, () => Game.State is Cutscene);
+			Until(host, () => TestHost.Shows("This is not over."));
+		}
+
+		[Fact]
+		public void FinishingTheLastLevelRecordsTheCompletion()
+		{
+			var host = TestHost.StartAtMainMenu();
+			var session = Game.Progress.GetCampaignSession("apprentice", CampaignDifficulty.Legendary);
+			session.LevelIndex = 1;
+			host.Keys("LeftArrow", "LeftArrow", "C", "wait 30", "DownArrow", "C");
+			Until(host, () => TestHost.Shows("This is not over."));
+			var cutscene = Assert.IsType<Cutscene>(Game.State);
+			var demon = cutscene.Players[1].PrimaryEntity;
+			host.Keys("wait 5", "C");
+			Until(host, () => TestHost.Shows("On to the Trials!"));
+			Assert.True(demon == null);
+			host.Keys("wait 5", "C", "wait 5");
+
+			Assert.Equal(new[] { CampaignDifficulty.Legendary }, Game.Progress.CampaignCompletion["apprentice"]);
+			Assert.Equal(new[] { CampaignDifficulty.Legendary }, Statistics.CampaignCompletion["apprentice"]);
+			Assert.True(Game.Progress.IsAchievementComplete(AchievementID.THE_APPRENTICE));
+			Assert.True(Game.Progress.IsAchievementComplete(AchievementID.ZERO_TO_HERO));
+			Assert.Equal(-1, session.LevelIndex);
+			Until(host, () => Game.State is Trials);
+		}
+
+		[Fact]
 		public void SavedProgressAndSettingsSurviveARestart()
 		{
 			string folder = Path.Combine(Path.GetTempPath(), "wandwars-test-" + Path.GetRandomFileName());
@@ -33,7 +96,7 @@ namespace WandWars.Tests
 			Game.Progress.UnlockPoints = 120;
 			Game.Progress.GetCampaignSession("apprentice", CampaignDifficulty.Legendary).LevelIndex = 1;
 			Game.Progress.CampaignCompletion["apprentice"] = new[] { CampaignDifficulty.Normal };
-			AchievementManager.Instance.CompleteAchievement(AchievementID.NAPPA);
+			AchievementManager.Instance.CompleteAchievement(AchievementID.NAPPA); // saves the progress
 			Game.Settings.DisableXP = true;
 			Game.Settings.Save();
 

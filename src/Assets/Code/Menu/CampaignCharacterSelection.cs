@@ -17,7 +17,7 @@ namespace WandWars
 		protected override void Awake()
 		{
 			base.Awake();
-			boxes[0].PressedConfirm += StartCampaign;
+			GetComponentInChildren<CharacterSelectionBox>().PressedConfirm += StartCampaign;
 		}
 
 		public override void Enter()
