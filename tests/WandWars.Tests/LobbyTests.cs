@@ -100,6 +100,9 @@ namespace WandWars.Tests
 			Assert.Equal(VideoScalingMode.Stretch, settings.ScalingMode);
 			Assert.Equal(0.9f, settings.ScreenShakeAmount);
 			Assert.False(settings.ControllerVibration);
+			float music;
+			AudioManager.Instance.MusicMixerGroup.audioMixer.GetFloat("music_volume", out music);
+			Assert.True(music < 0f);
 
 			TestHost.Start(dataPath);
 			Assert.Equal(0.8f, Game.Settings.MusicVolume);
