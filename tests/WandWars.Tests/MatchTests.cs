@@ -82,8 +82,10 @@ namespace WandWars.Tests
 			Assert.True(TestHost.Shows("1st") && TestHost.Shows("2nd") && TestHost.Shows("Rematch") && TestHost.Shows("Menu"));
 			Assert.True(one.Points > bot.Points);
 
-			host.Keys("C", "wait 5");
-			Assert.True(TestHost.Shows("Arcane Arena"));
+			host.Keys("C", "wait 20", "X");
+			Assert.True(TestHost.Shows("> New Arena"));
+			host.Keys("C", "wait 20");
+			Assert.True(TestHost.Shows("Arcane Arena") && !TestHost.Shows("Rematch"));
 			host.Keys("RightArrow", "C");
 			Until(host, () => Game.State != match);
 			var next = (Deathmatch) Game.State;
@@ -118,7 +120,7 @@ namespace WandWars.Tests
 		}
 
 		[Fact]
-		public void TeamVersusScoresPerTeamInTeamColoursAndRematchesTheSameMode()
+		public void TeamVersusScoresPerTeamInTeamColoursAndMenuLeavesForTheLobby()
 		{
 			var host = TestHost.StartAtMainMenu();
 			var match = StartMatch(MatchType.TeamDeathmatch, 1, false, true, true);
@@ -136,9 +138,8 @@ namespace WandWars.Tests
 			Assert.Same(one.Team, match.Winner);
 			Assert.Equal(1, one.Team.Score.Value);
 
-			host.Keys("DownArrow", "C");
-			Until(host, () => Game.State != match);
-			Assert.IsType<TeamDeathmatch>(Game.State);
+			host.Keys("UpArrow", "C");
+			Until(host, () => Game.State is GameLobby);
 		}
 
 		[Fact]
