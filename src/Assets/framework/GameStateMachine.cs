@@ -10,6 +10,7 @@ namespace Staple
 		readonly MonoBehaviour host;
 		readonly List<IGameComponent> components;
 		Coroutine routine;
+		Coroutine runRoutine;
 		GameState running;
 
 		public GameStateMachine(MonoBehaviour host, List<IGameComponent> components)
@@ -28,6 +29,8 @@ namespace Staple
 		{
 			if (routine != null)
 				host.StopCoroutine(routine);
+			if (runRoutine != null)
+				host.StopCoroutine(runRoutine);
 			if (running != null)
 				running.End();
 			running = null;
@@ -55,13 +58,21 @@ namespace Staple
 				if (state.Transition != null)
 					host.StartCoroutine(state.Transition.Out());
 
-				IEnumerator run = state.Run();
-				while (!state.Quit && run.MoveNext())
-					yield return run.Current;
+				bool ended = false;
+				runRoutine = host.StartCoroutine(Then(state.Run(), () => ended = true));
+				while (!state.Quit && !ended)
+					yield return null;
+				host.StopCoroutine(runRoutine);
 
 				running = null;
 				state.End();
 			}
+		}
+
+		static IEnumerator Then(IEnumerator routine, Action done)
+		{
+			yield return routine;
+			done();
 		}
 	}
 }
