@@ -51,6 +51,34 @@ namespace WandWars.Tests
 		}
 
 		[Fact]
+		public void AcceptStartsTheTrialsTutorialOnThePretrialGrounds()
+		{
+			var host = AtTrialsSelect();
+			host.Keys("RightArrow", "C", "wait 60");
+			var trials = Assert.IsType<Trials>(Game.State);
+			Assert.Equal("Pretrialgrounds", trials.LevelName);
+			var player = Assert.Single(trials.Players);
+			Assert.Equal("demon", player.Character.ShortName);
+			var tutor = Object.FindObjectsOfType<PlayerController>().Single(p => p.name == "The Referee");
+			Assert.Equal(new Vector3(7f, -3f, 0f), tutor.transform.position);
+			Assert.Equal(Vector2.left, tutor.LastMoveDirection);
+
+			host.Frames(100);
+			var points = trials.PlayerSpawn.SpawnPoints.Select(p => p.transform.position).ToList();
+			points.Remove(player.PrimaryEntity.transform.position);
+			var others = Object.FindObjectsOfType<PlayerController>().Where(p => p != tutor && p != player.PrimaryEntity).ToList();
+			Assert.Equal(new[] { "The Apprentice", "The Challenger", "The Demon" }, others.Select(p => p.name).OrderBy(n => n));
+			Assert.All(others, p => Assert.Contains(p.transform.position, points));
+
+			host.Frames(110);
+			Assert.True(TestHost.Shows("Ok, this must be the portal I was talking about..."));
+			host.Keys("Space", "wait 70");
+			Assert.True(TestHost.Shows("Welcome to the Endless Trials!"));
+			host.Keys("Space", "wait 150");
+			Assert.True(TestHost.Shows("If you're familiar with the basics, go ahead and enter the portal..."));
+		}
+
+		[Fact]
 		public void LeaderboardBrowserShowsTheBoardsAndBackReturnsToTheBox()
 		{
 			var host = AtTrialsSelect();
