@@ -534,7 +534,7 @@ namespace WandWars
 			bool moving = Velocity.magnitude > 0f;
 			foreach (GameEntity entity in EntityTracker.Instance.Entities.ToArray())
 			{
-				if (!entity.gameObject.activeInHierarchy || ((Vector2)(entity.transform.position - transform.position)).magnitude > Radius + 0.5f)
+				if (!entity.gameObject.activeInHierarchy || entity.Avatar != null && entity.Avatar.Collider != null && !entity.Avatar.Collider.enabled || ((Vector2)(entity.transform.position - transform.position)).magnitude > Radius + 0.5f)
 					continue;
 				var wizard = entity as PlayerController;
 				if (wizard != null && (!moving || wizard.CatchSpell.Catching))
