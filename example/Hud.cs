@@ -20,15 +20,12 @@ namespace WandWars.Example
 			var roundScore = Ui.Add<RoundScoreModule>("RoundScore", game.HUDCanvas.transform);
 			roundScore.Modules = Modules(roundScore.transform);
 
-			game.PauseDialog = Ui.Add<Dialog>("PauseDialog", root);
-			game.PauseDialog.OptionPrefab = option;
-			game.PauseDialog.Options = Ui.Node("Options", game.PauseDialog.transform).transform;
+			game.PauseDialog = Dialog("PauseDialog", root, option);
 
 			var score = game.ScoreScreen = Ui.Add<ScoreScreen>("ScoreScreen", root);
 			score.Panels = Ui.Node("Panels", score.transform).transform;
-			score.Options = Ui.Node("Options", score.transform).transform;
+			score.Options = Dialog("Options", score.transform, option);
 			score.Progress = Ui.Node("Progress", score.transform).transform;
-			score.OptionPrefab = option;
 			score.PanelPrefab = ScorePanel();
 			score.StageSelectPrefab = StageSelect(option);
 
@@ -58,6 +55,14 @@ namespace WandWars.Example
 			var go = new GameObject(name);
 			EngineLoop.MakePrefab(go);
 			return go;
+		}
+
+		static Dialog Dialog(string name, Transform parent, MenuButton option)
+		{
+			var dialog = Ui.Add<Dialog>(name, parent);
+			dialog.OptionPrefab = option;
+			dialog.Options = Ui.Node("Options", dialog.transform).transform;
+			return dialog;
 		}
 
 		static UIDeviceButton DeviceButton(Transform parent)
