@@ -5,7 +5,7 @@ namespace WandWars.Example
 {
 	/// <summary>
 	/// The arena scenes the matches load by name: one layout for every stage (a cutscene level for "Cutscene"),
-	/// with the level, its tile grid, a player spawn of four points and the match camera.
+	/// with the level, its tile grid, a player spawn of four points, two power-up spawners and the match camera.
 	/// </summary>
 	public static class ArenaScene
 	{
@@ -30,6 +30,8 @@ namespace WandWars.Example
 
 			if (name != "Cutscene")
 			{
+				Ui.Add<PowerupSpawner>("PowerupSpawner1", root).transform.localPosition = new Vector3(0f, 2.5f, 0f);
+				Ui.Add<PowerupSpawner>("PowerupSpawner2", root).transform.localPosition = new Vector3(0f, -2.5f, 0f);
 				root.gameObject.AddComponent<Level>();
 				return;
 			}

@@ -6,7 +6,7 @@ using UnityEngine;
 namespace WandWars.Example
 {
 	/// <summary>
-	/// The GlobalResources asset: a few characters, stages and teams with blank placeholder art; the character, ball, spell
+	/// The GlobalResources asset: a few characters, stages, teams and power-up items with blank placeholder art; the character, ball, spell
 	/// and effect prefabs the simulation instantiates (and a knight under Resources "Entities/knight").
 	/// </summary>
 	public static class Assets
@@ -14,7 +14,11 @@ namespace WandWars.Example
 		public static GlobalResources BuildResources()
 		{
 			var resources = new GlobalResources();
-			resources.SpawnList = new List<WeightedItem>();
+			resources.SpawnList = new List<WeightedItem>
+			{
+				new WeightedItem { Name = "Shield", Prefab = Prefab("Shield").AddComponent<PowerupItem>() },
+				new WeightedItem { Name = "Haste", Prefab = Prefab("Haste").AddComponent<PowerupItem>() },
+			};
 			resources.Stages = new List<Stage>
 			{
 				new Stage { SceneName = "Arena", DisplayName = "Arcane Arena", Color = Color.white },

@@ -213,14 +213,18 @@ namespace WandWars
 	public class EntityInventory
 	{
 		public bool Disabled { get; set; }
+		public List<PowerupItem> Items { get; } = new List<PowerupItem>();
 
-		/// <summary>Takes the item off the floor, or destroys it when the inventory is disabled.</summary>
+		/// <summary>Takes the item off the floor into the inventory, or destroys it when the inventory is disabled.</summary>
 		public void AddPowerupToInventory(PowerupItem item, bool instant)
 		{
 			if (Disabled)
 				UnityEngine.Object.Destroy(item.gameObject);
 			else
+			{
 				item.gameObject.SetActive(false);
+				Items.Add(item);
+			}
 		}
 	}
 
@@ -566,6 +570,30 @@ namespace WandWars
 		void OnDestroy()
 		{
 			items.Remove(this);
+		}
+	}
+
+	/// <summary>
+	/// While active and the players have control, drops an item at its spot every few seconds unless its last one still lies
+	/// there: one of the level's custom list when that is on, else one of the game's spawn list.
+	/// </summary>
+	public class PowerupSpawner : MonoBehaviour
+	{
+		public float Interval = 8f;
+
+		PowerupItem dropped;
+		float time;
+
+		void Update()
+		{
+			if (!PlayerInput.Enabled || dropped != null && dropped.gameObject.activeSelf)
+				return;
+			time += Time.deltaTime;
+			if (time < Interval)
+				return;
+			time = 0f;
+			List<WeightedItem> list = Level.Instance.EnableCustomSpawnList ? Level.Instance.CustomSpawnList : Game.GlobalResources.SpawnList;
+			dropped = Scene.InstantiateInScene(list.PickRandom().Prefab, transform.position);
 		}
 	}
 

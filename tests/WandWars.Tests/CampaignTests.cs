@@ -2,8 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using InControl;
+using UnityEngine;
 using WandWars.Example;
 using Xunit;
+using Object = UnityEngine.Object;
 
 namespace WandWars.Tests
 {
@@ -62,6 +65,48 @@ namespace WandWars.Tests
 			host.Keys("C");
 			Until(host, () => Game.State is Cutscene);
 			Until(host, () => TestHost.Shows("This is not over."));
+		}
+
+		// Per-round power-ups for the demon and a level item list, then a level with the spawners off.
+		const string ItemsCampaign = @"{ ""Character"": ""apprentice"", ""Levels"": [
+			{ ""LevelName"": ""Arena"", ""MatchType"": ""Deathmatch"", ""ScoreLimit"": 2, ""CustomItemList"": [ ""Haste"" ], ""Entities"": [
+				{ ""Name"": ""apprentice"", ""IsPlayer"": true }, { ""Name"": ""demon"", ""Powerups"": [ [ ""Shield"" ], [ ""Haste"", ""Shield"" ] ] } ] },
+			{ ""LevelName"": ""Arena"", ""MatchType"": ""Deathmatch"", ""ScoreLimit"": 1, ""DisableSpawners"": true, ""Entities"": [
+				{ ""Name"": ""apprentice"", ""IsPlayer"": true }, { ""Name"": ""demon"" } ] } ] }";
+
+		static MatchBase Play(GameHost host, Staple.GameState state)
+		{
+			var match = (MatchBase)state;
+			Game.GameStateMachine.Start(match);
+			Until(host, () => match.RoundNumber == 1 && PlayerInput.Enabled);
+			return match;
+		}
+
+		static void AssertDrops(GameHost host, params string[] names)
+		{
+			Until(host, () => Object.FindObjectsOfType<PowerupItem>().Length == 2);
+			Assert.All(Object.FindObjectsOfType<PowerupItem>(), item => Assert.Contains(item.name, names));
+		}
+
+		[Fact]
+		public void ALevelsPowerupsItemListAndDisabledSpawnersActOnTheArena()
+		{
+			var host = TestHost.StartAtMainMenu();
+			Resources.Register("Campaign/items", new TextAsset(ItemsCampaign));
+			var match = Play(host, CampaignDirector.LoadCampaign("items", CampaignDifficulty.Normal, InputManager.Devices[0]));
+			var demon = match.Players[1];
+			Until(host, () => demon.PrimaryEntity.Inventory.Items.Count == 1);
+			Assert.Equal("Shield", demon.PrimaryEntity.Inventory.Items[0].name);
+			AssertDrops(host, "Haste");
+
+			Kill(host, match.Players[0]);
+			Until(host, () => match.RoundNumber == 2 && demon.PrimaryEntity != null && demon.PrimaryEntity.Inventory.Items.Count == 2);
+			Assert.Equal(new[] { "Haste", "Shield" }, demon.PrimaryEntity.Inventory.Items.Select(i => i.name));
+			AssertDrops(host, "Haste");
+
+			Play(host, CampaignDirector.CreateCampaignMatch(1));
+			Assert.Equal(2, Level.PowerupSpawners.Length);
+			Assert.All(Level.PowerupSpawners, spawner => Assert.False(spawner.gameObject.activeSelf));
 		}
 
 		[Fact]

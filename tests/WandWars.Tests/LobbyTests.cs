@@ -61,19 +61,25 @@ namespace WandWars.Tests
 		}
 
 		[Fact]
-		public void CustomRulesAreEditedWithTheRefereeAndReachTheMatchConfig()
+		public void CustomRulesOfAFreshInstallAreEditedGiveTheirItemsAtSpawnAndAreSaved()
 		{
 			var host = AtMainMenu();
-			var saved = new Loadout();
-			Game.UISettings.Loadouts.Add(saved);
+			string folder = Application.persistentDataPath;
 			host.Keys("LeftArrow", "LeftArrow", "LeftArrow", "C", "wait 30", "C", "V", "wait 5", "C", "wait 5", "C", "wait 5", "C", "wait 30");
 			host.Keys("DownArrow", "DownArrow", "RightArrow");
 			Assert.True(TestHost.Shows("Custom Rules 1"));
+			Assert.Equal("referee1", Object.FindObjectsOfType<LoadoutCharacter>().Single().CharacterName);
+			host.Keys("RightArrow");
+			Assert.True(TestHost.Shows("Custom Rules 2"));
+			Assert.Equal("referee2", Object.FindObjectsOfType<LoadoutCharacter>().Single().CharacterName);
+			host.Keys("LeftArrow");
 
 			host.Keys("V", "wait 5");
-			Assert.True(TestHost.Shows("Spell Cinematics"));
-			host.Keys("RightArrow", "X", "wait 60");
+			Assert.True(TestHost.Shows("Spell Cinematics") && TestHost.Shows("Shield") && TestHost.Shows("Haste"));
+			host.Keys("RightArrow", "DownArrow", "RightArrow", "X", "wait 60");
+			var saved = Game.UISettings.Loadouts[0];
 			Assert.True(saved.SpellCinematicDisabled);
+			Assert.Equal(new[] { "Shield" }, saved.Items);
 			Assert.False(TestHost.Shows("Spell Cinematics"));
 			var referee = Object.FindObjectsOfType<LoadoutCharacter>().Single(l => l.CurrentLoadout == saved);
 			Assert.Contains(referee.PlayerController.SpeechBubble.Speech.Text.text, referee.ShitToSay);
@@ -81,6 +87,13 @@ namespace WandWars.Tests
 			host.Keys("C", "wait 30");
 			Assert.Same(saved, GameLobby.MatchConfig.Loadout);
 			Assert.Equal("StageSelectPanel", GameHost.PanelName);
+			host.Keys("C", "wait 300");
+			foreach (var player in ((MatchBase)Game.State).Players)
+				Assert.Equal(new[] { "Shield" }, player.PrimaryEntity.Inventory.Items.Select(i => i.name));
+
+			TestHost.Start(folder);
+			Assert.Equal(new[] { "Shield" }, Game.UISettings.Loadouts[0].Items);
+			Assert.Equal(2, Game.UISettings.Loadouts.Count);
 		}
 
 		[Fact]

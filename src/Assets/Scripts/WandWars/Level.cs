@@ -17,12 +17,13 @@ namespace WandWars
 		public bool NoMusic;
 		public AudioClip Track;
 		public bool EnableCustomSpawnList;
-		public List<WeightedItem> CustomSpawnList;
+		public List<WeightedItem> CustomSpawnList = new List<WeightedItem>();
 
 		void Awake()
 		{
 			Instance = this;
 			PlayerSpawn = GetComponentInChildren<PlayerSpawn>();
+			PowerupSpawners = GetComponentsInChildren<PowerupSpawner>(true);
 		}
 
 		public static void AddStartHandler(ILevelStartHandler handler)

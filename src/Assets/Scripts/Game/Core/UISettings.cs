@@ -16,7 +16,7 @@ namespace WandWars
 			if (this.TeamSelectionIndeces == null)
 				this.TeamSelectionIndeces = new int[] { 0, 1, 0, 1 };
 			if (this.Loadouts == null)
-				this.Loadouts = new List<Loadout>();
+				this.Loadouts = new List<Loadout> { new Loadout(), new Loadout() };
 		}
 	}
 }
