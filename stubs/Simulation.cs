@@ -497,7 +497,7 @@ namespace WandWars
 		}
 	}
 
-	/// <summary>Flies and bounces off the arena's edge; a wizard catching (or touching it at rest) takes it, an enemy it hits dies.</summary>
+	/// <summary>Flies and bounces off the arena's edge (back onto the nearest tile when it is outside); a wizard catching (or touching it at rest) takes it, an enemy it hits dies.</summary>
 	public class Ball : MonoBehaviour
 	{
 		public static List<Ball> Balls { get; } = new List<Ball>();
@@ -529,6 +529,8 @@ namespace WandWars
 				return;
 			Vector3 position = transform.position, step = Velocity.ToVector3() * Time.deltaTime;
 			NodeGraph graph = Pathfinding.Instance.NodeGraph;
+			if (graph.GetNode(position) == null)
+				position = transform.position = graph.Nodes.OrderBy(n => ((Vector2)(n.Position - position)).magnitude).First().Position;
 			if (graph.GetNode(new Vector2(position.x + step.x, position.y)) == null)
 				Velocity = new Vector2(-Velocity.x, Velocity.y);
 			if (graph.GetNode(new Vector2(position.x, position.y + step.y)) == null)

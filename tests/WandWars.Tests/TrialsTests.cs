@@ -76,6 +76,12 @@ namespace WandWars.Tests
 			Assert.True(TestHost.Shows("Welcome to the Endless Trials!"));
 			host.Keys("Space", "wait 150");
 			Assert.True(TestHost.Shows("If you're familiar with the basics, go ahead and enter the portal..."));
+
+			host.Keys("Escape", "wait 10", "DownArrow", "C", "wait 270");
+			var rematch = Assert.IsType<Trials>(Game.State);
+			Assert.NotSame(trials, rematch);
+			Assert.Same(player, Assert.Single(rematch.Players));
+			Assert.True(TestHost.Shows("Ok, this must be the portal I was talking about..."));
 		}
 
 		[Fact]

@@ -39,6 +39,11 @@ namespace WandWars
 			}
 		}
 
+		public override void SetRetryState(string newLevel = null)
+		{
+			NextState = ArcadeDirector.LoadChallenge(Players, true);
+		}
+
 		protected override void Tick()
 		{
 			base.Tick();
