@@ -2,10 +2,10 @@ using UnityEngine;
 
 namespace WandWars
 {
-	/// <summary>
-	/// A place in the arena where a character appears.
-	/// </summary>
-	public class PlayerSpawnPoint : MonoBehaviour
-	{
-	}
+    /// <summary>
+    /// A place in the arena where a character appears.
+    /// </summary>
+    public class PlayerSpawnPoint : MonoBehaviour
+    {
+    }
 }
