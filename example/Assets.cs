@@ -6,8 +6,8 @@ using UnityEngine;
 namespace WandWars.Example
 {
 	/// <summary>
-	/// The GlobalResources asset: a few characters, stages, teams and power-up items with blank placeholder art; the character, ball, spell
-	/// and effect prefabs the simulation instantiates (and a knight under Resources "Entities/knight").
+	/// The GlobalResources asset: a few characters, stages, teams and power-up items with blank placeholder art; the
+	/// character, ball, spell and effect prefabs the simulation instantiates (and a knight under Resources "Entities/knight").
 	/// </summary>
 	public static class Assets
 	{
