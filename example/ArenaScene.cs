@@ -20,7 +20,7 @@ namespace WandWars.Example
 
 			root.gameObject.AddComponent<Pathfinding>();
 			var spawn = Ui.Add<PlayerSpawn>("PlayerSpawn", root);
-			spawn.BallSpawnRuleType = name == "Pretrialgrounds" ? BallSpawnRuleType.NoBall : BallSpawnRuleType.DoNotSpawn;
+			spawn.BallSpawnRuleType = name == "Pretrialgrounds" ? BallSpawnRuleType.DoNotSpawn : BallSpawnRuleType.NoBall;
 			spawn.SpawnPoints = new PlayerSpawnPoint[4];
 			for (int i = 0; i < 4; i++)
 			{

@@ -85,6 +85,8 @@ namespace WandWars.Tests
 			for (int i = 0; i < 30; i++)
 				pool.PlayAtPoint(clip, Vector3.zero);
 			Assert.Equal(31, Pooled().Length);
+			pool.PlayAtPoint(clip, Vector3.zero);
+			Assert.Equal(32, Pooled().Length);
 			host.Frames(40);
 			Assert.Empty(Pooled());
 
@@ -143,6 +145,7 @@ namespace WandWars.Tests
 			var root = Root();
 			var rounds = Add<IntListControl>(root);
 			Wire(rounds);
+			rounds.NextArrow.anchoredPosition3D = new Vector3(40f, 0f, 0f);
 			foreach (int n in new[] { 1, 3, 5 })
 				rounds.Options.Add(new IntListControl.Option { Label = n + " rounds", Value = n });
 			var modes = Add<MatchTypeControl>(root);
@@ -164,6 +167,8 @@ namespace WandWars.Tests
 			host.Keys("wait 1", "RightArrow", "RightArrow", "LeftArrow");
 			Assert.Equal(new[] { 3, 5, 1, 5 }, values);
 			Assert.Equal("5 rounds", rounds.Text.text);
+			host.Frames(20);
+			Assert.Equal(40f, rounds.NextArrow.anchoredPosition3D.x, 3);
 
 			EventSystem.current.SetSelectedGameObject(modes.gameObject);
 			host.Keys("LeftArrow");

@@ -67,12 +67,13 @@ namespace WandWars.Tests
 			Until(host, () => TestHost.Shows("This is not over."));
 		}
 
-		// Per-round power-ups for the demon and a level item list, then a level with the spawners off.
+		// Per-round power-ups for the demon and a level item list, then a level with the spawners off and two demons with their own minions.
 		const string ItemsCampaign = @"{ ""Character"": ""apprentice"", ""Levels"": [
 			{ ""LevelName"": ""Arena"", ""MatchType"": ""Deathmatch"", ""ScoreLimit"": 2, ""CustomItemList"": [ ""Haste"" ], ""Entities"": [
 				{ ""Name"": ""apprentice"", ""IsPlayer"": true }, { ""Name"": ""demon"", ""Powerups"": [ [ ""Shield"" ], [ ""Haste"", ""Shield"" ] ] } ] },
 			{ ""LevelName"": ""Arena"", ""MatchType"": ""Deathmatch"", ""ScoreLimit"": 1, ""DisableSpawners"": true, ""Entities"": [
-				{ ""Name"": ""apprentice"", ""IsPlayer"": true }, { ""Name"": ""demon"" } ] } ] }";
+				{ ""Name"": ""apprentice"", ""IsPlayer"": true }, { ""Name"": ""demon"", ""Minions"": [ { ""Name"": ""knight"" } ] },
+				{ ""Name"": ""demon"", ""Minions"": [ { ""Name"": ""knight"" }, { ""Name"": ""knight"" } ] } ] } ] }";
 
 		static MatchBase Play(GameHost host, Staple.GameState state)
 		{
@@ -89,7 +90,7 @@ namespace WandWars.Tests
 		}
 
 		[Fact]
-		public void ALevelsPowerupsItemListAndDisabledSpawnersActOnTheArena()
+		public void ALevelsPowerupsItemListDisabledSpawnersAndMinionsActOnTheArena()
 		{
 			var host = TestHost.StartAtMainMenu();
 			Resources.Register("Campaign/items", new TextAsset(ItemsCampaign));
@@ -104,7 +105,8 @@ namespace WandWars.Tests
 			Assert.Equal(new[] { "Haste", "Shield" }, demon.PrimaryEntity.Inventory.Items.Select(i => i.name));
 			AssertDrops(host, "Haste");
 
-			Play(host, CampaignDirector.CreateCampaignMatch(1));
+			match = Play(host, CampaignDirector.CreateCampaignMatch(1));
+			Assert.Equal(new[] { 0, 1, 2 }, match.Players.Select(p => Object.FindObjectsOfType<Knight>().Count(k => k.SpellOwner.Player == p)));
 			Assert.Equal(2, Level.PowerupSpawners.Length);
 			Assert.All(Level.PowerupSpawners, spawner => Assert.False(spawner.gameObject.activeSelf));
 		}

@@ -181,9 +181,10 @@ namespace WandWars.Tests
 		public void TeamPanelIsReadyWithTwoTeamsAndMerlinballGoesStraightToItsMatch()
 		{
 			var host = AtModeSelect();
-			host.Keys("RightArrow", "RightArrow", "C", "wait 30");
+			Game.UISettings.TeamSelectionIndeces[0] = 1;
+			host.Keys("RightArrow", "RightArrow", "C", "wait 30", "C", "wait 30");
 			Assert.Equal("TeamPanel", GameHost.PanelName);
-			host.Keys("RightArrow", "C", "wait 30");
+			host.Keys("RightArrow", "RightArrow", "C", "wait 30");
 			Assert.Equal("TeamPanel", GameHost.PanelName);
 
 			host.Keys("V", "UpArrow", "X", "C", "wait 60");
@@ -191,15 +192,22 @@ namespace WandWars.Tests
 			Assert.Equal(new[] { "Blue", "Red" }, match.Players.Select(p => p.Team.Name));
 		}
 
-		[Fact]
-		public void RandomStageIsAnotherStageThanTheLastOne()
+		static string RandomStageAfterArena(bool forestLocked)
 		{
 			var host = AtModeSelect();
+			Game.GlobalResources.Stages[1].Locked = forestLocked;
 			host.Keys("C", "wait 30", "LeftArrow");
 			Assert.True(TestHost.Shows("Random"));
 			typeof(StageSelectPanel).GetField("lastSelectedStage", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, "Arena");
 			host.Keys("C", "wait 60");
-			Assert.Equal("Forest", Assert.IsType<Deathmatch>(Game.State).LevelName);
+			return Assert.IsType<Deathmatch>(Game.State).LevelName;
+		}
+
+		[Fact]
+		public void RandomStageIsAnotherStageThanTheLastOneUnlessItIsTheOnlyOne()
+		{
+			Assert.Equal("Forest", RandomStageAfterArena(false));
+			Assert.Equal("Arena", RandomStageAfterArena(true));
 		}
 
 		[Fact]

@@ -175,8 +175,9 @@ namespace WandWars.Tests
 		public void SkipPromptShowsWhenOnlyBotsAreLeftAndFastForwardsTheRound()
 		{
 			var host = TestHost.StartAtMainMenu();
-			var match = StartMatch(MatchType.Deathmatch, 1, false, true, true);
+			var match = StartMatch(MatchType.Deathmatch, 2, false, true, true);
 			Fight(host, match, 1);
+			match.Players[1].Score.Value = 1;
 			match.Players[0].PrimaryEntity.Die(null, true);
 			host.Frames(30);
 			Assert.False(TestHost.Shows("SKIP"));
@@ -186,7 +187,7 @@ namespace WandWars.Tests
 			host.Keys("C");
 			Assert.False(TestHost.Shows("SKIP"));
 			Until(host, () => TestHost.Shows("> New Arena"));
-			Assert.True(((Player) match.Winner).IsBot);
+			Assert.Same(match.Players[1], match.Winner);
 		}
 
 		[Fact]

@@ -211,7 +211,7 @@ namespace WandWars
 
         protected virtual IEnumerator SpawnBall(Player playerWithBall)
         {
-            if (PlayerSpawn.BallSpawnRuleType == BallSpawnRuleType.DoNotSpawn)
+            if (PlayerSpawn.BallSpawnRuleType != BallSpawnRuleType.DoNotSpawn)
             {
                 yield return new WaitForSeconds(0.3f);
                 PlayerSpawn.SpawnBall(playerWithBall.PrimaryEntity);

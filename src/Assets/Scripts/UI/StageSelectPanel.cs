@@ -83,7 +83,7 @@ namespace WandWars
 
 			if (stageToLoad.ToLower() == randomSceneName)
 			{
-				stageToLoad = stages.Where(x => x.SceneName.ToLower() != randomSceneName && x.SceneName != lastSelectedStage && !x.Locked).ToList().PickRandom().SceneName;
+				stageToLoad = stages.Where(x => x.SceneName.ToLower() != randomSceneName && x.SceneName != lastSelectedStage && !x.Locked).DefaultIfEmpty(stages.FirstOrDefault(x => x.SceneName == lastSelectedStage)).ToList().PickRandom().SceneName;
 			}
 			if (Game.State is GameLobby)
 			{

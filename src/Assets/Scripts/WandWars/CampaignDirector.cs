@@ -247,10 +247,10 @@ namespace WandWars
             }
             else
             {
-                foreach (CampaignEntity d in CampaignLevel.Entities)
+                foreach (string name in campaignEntities.Keys)
                 {
-                    Player p = playerByCharName[d.Name];
-                    yield return match.StartCoroutine( SpawnMinions(d.Name, p) );
+                    Player p = playerByCharName[name];
+                    yield return match.StartCoroutine( SpawnMinions(name, p) );
                 }
             }
 

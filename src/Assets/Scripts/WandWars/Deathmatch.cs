@@ -57,7 +57,7 @@ namespace WandWars
 
         protected override IScoreProvider FindFastForwardRoundWinner()
         {
-            Player winner = players.Where(x => x.HasEntities).OrderBy( x => x.Score.Value).FirstOrDefault();
+            Player winner = players.Where(x => x.HasEntities).OrderByDescending( x => x.Score.Value).FirstOrDefault();
             if ( winner != null)
             {
                 winner.Score.Value++;

@@ -48,7 +48,7 @@ namespace WandWars
 
         protected override IScoreProvider FindFastForwardRoundWinner()
         {
-            Team winner = aliveTeams.OrderBy(t => t.Score.Value).FirstOrDefault();
+            Team winner = aliveTeams.OrderByDescending(t => t.Score.Value).FirstOrDefault();
             if (winner != null)
                 winner.Score.Value++;
             return winner;

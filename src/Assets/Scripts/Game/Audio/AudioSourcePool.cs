@@ -76,6 +76,7 @@ namespace WandWars
 			else
 			{
 				source = AddAudioSource();
+				available.Dequeue();
 			}
 
 			source.gameObject.SetActive(true);
