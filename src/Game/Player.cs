@@ -174,6 +174,7 @@ namespace WandWars
 			PosessionNormalized = 0;
 			Hexed = 0;
 			HexesHit = 0;
+			HexesCast = 0;
 			Points = 0;
 
 			var entities = Entities.ToArray();
@@ -259,7 +260,7 @@ namespace WandWars
 			entity.Died -= OnEntityDeath;
 			Entities.Remove(entity);
 
-			if (Entities.Count > 1)
+			if (Entities.Count > 0)
 			{
 				PrimaryEntity = Entities.First();
 			}

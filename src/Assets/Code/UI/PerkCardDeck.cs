@@ -40,6 +40,11 @@ namespace WandWars {
                 }
             }
 
+            for (int i = perkCards.Count - 1; i >= perks.Count; i--) {
+                Destroy(perkCards[i].gameObject);
+                perkCards.RemoveAt(i);
+            }
+
             for (int i = 0; i < perkCards.Count; i++) {
                 perkCards[i].SetToBackSprite();
             }

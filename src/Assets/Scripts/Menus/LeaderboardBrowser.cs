@@ -129,7 +129,7 @@ namespace WandWars
             {
                 int currentRank = ranks[0].Rank;
                 int newRank = Mathf.Clamp(currentRank + direction * PageSize, 1, leaderboardSize);
-                if (direction < 0 && currentRank <= 1 || (direction > 0 && (currentRank + direction * PageSize) >= leaderboardSize))
+                if (direction < 0 && currentRank <= 1 || (direction > 0 && (currentRank + direction * PageSize) > leaderboardSize))
                     return;
 
                 if (direction > 0)
@@ -295,7 +295,7 @@ namespace WandWars
             if (this.ranks?.Length > 0 && this.leaderboardSize > this.PageSize)
             {
     			UpArrow.gameObject.SetActive(this.ranks[0].Rank != 1);
-    			DownArrow.gameObject.SetActive(this.ranks[0].Rank + this.PageSize < this.leaderboardSize);
+    			DownArrow.gameObject.SetActive(this.ranks[0].Rank + this.PageSize <= this.leaderboardSize);
             }
             else
             {

@@ -185,6 +185,7 @@ namespace WandWars
 		{
 			ModeCarousel.Deselect();
 			MatchLengthCarousel.Deselect();
+			HexoutLengthCarousel.Deselect();
 			RulesetCarousel.Deselect();
 		}
 

@@ -236,7 +236,7 @@ namespace WandWars
 		void SetVolume(float percent, AudioMixerGroup mixerGroup, string exposedParameter, float max)
 		{
 			percent = Mathf.Clamp01(percent);
-			float volume = -80 + (max - -80f * VolumeChangeCurve.Evaluate(percent));
+			float volume = -80 + (max - -80f) * VolumeChangeCurve.Evaluate(percent);
 			mixerGroup.audioMixer.SetFloat(exposedParameter, volume);
 		}
 
