@@ -19,8 +19,9 @@ namespace WandWars.Tests
 
 		public static GameHost Start(string dataPath)
 		{
-			// A fresh process: the game's first-run flags are static.
+			// A fresh process: the game's first-run flags and the random sequence are static, and xunit runs the classes in any order.
 			SetStatic(typeof(GameLobby), "firstRun", true);
+			SetStatic(typeof(UnityEngine.Random), "random", new System.Random(1));
 			SetStatic(typeof(MainMenuPanel), "firstLoad", true);
 			var host = new GameHost(dataPath);
 			host.Frames(5);
