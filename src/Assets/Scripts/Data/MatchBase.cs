@@ -265,7 +265,7 @@ namespace WandWars
                         
                         skipInstructions.Show();
 
-                        while (!matchEnded && !EndRoundCondition() && !matchEnded)
+                        while (!matchEnded && !EndRoundCondition())
                         {
                             Tick();
                             if (!PauseDialogActive && InputManager.ActiveDevice.Action1.WasPressed)

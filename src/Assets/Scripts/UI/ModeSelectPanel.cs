@@ -52,8 +52,7 @@ namespace WandWars
 
 			string matchLength = GameLobby.MatchConfig.ScoreLimit.ToString();
 
-			MenuButton item = null;
-			item = HexoutLengthCarousel.Buttons.FirstOrDefault(x => x.ButtonText.text.ToLower() == matchLength.ToLower());
+			MenuButton item = HexoutLengthCarousel.Buttons.FirstOrDefault(x => x.ButtonText.text.ToLower() == matchLength.ToLower());
 			if (item == null)
 				item = HexoutLengthCarousel.Buttons[1];
 			HexoutLengthCarousel.SetItemInstantly(item);

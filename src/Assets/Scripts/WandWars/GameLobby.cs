@@ -80,11 +80,7 @@ namespace WandWars
         
         public void CreateNextState()
         {
-            Staple.GameState state = null;
-            
-            state = CreateMatch(SelectedStage, Players,  MatchConfig );
-            
-            NextState = state;
+            NextState = CreateMatch(SelectedStage, Players,  MatchConfig );
             
             SetTransitionAndReady();
         }

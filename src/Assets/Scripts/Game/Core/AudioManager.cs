@@ -205,7 +205,7 @@ namespace WandWars
 
 		IEnumerator FadeOutMusic(Staple.GameState state)
 		{
-			float waitTime = state is GameLobby ? LobbyFadeInWaitTime : waitTime = TransitionWaitTime;
+			float waitTime = state is GameLobby ? LobbyFadeInWaitTime : TransitionWaitTime;
 
 			fadingOut = true;
 			yield return this.StartRoutine(Auto.Float(source.volume, 0f, TrackFadeOutTime, val => source.volume = val), "music_fadeout");
