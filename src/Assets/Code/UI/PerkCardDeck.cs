@@ -33,10 +33,10 @@ namespace WandWars {
                     perkCards[i].PerkMetaData = perk.MetaData;
                 }
                 else {
-                    var lookup = Instantiate(PerkCardPrefab);
-                    lookup.transform.SetParent(CardContainer, false);
-                    lookup.PerkMetaData = perk.MetaData;
-                    perkCards.Add(lookup);
+                    var perkCard = Instantiate(PerkCardPrefab);
+                    perkCard.transform.SetParent(CardContainer, false);
+                    perkCard.PerkMetaData = perk.MetaData;
+                    perkCards.Add(perkCard);
                 }
             }
 

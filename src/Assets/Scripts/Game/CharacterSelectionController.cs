@@ -109,7 +109,7 @@ namespace WandWars
         public void SetCharacterIndex(int index)
         {
             // Determines what direction to look to find confirmed characters
-            int positiveSign = (int)Mathf.Sign(index - characterIndex);
+            int direction = (int)Mathf.Sign(index - characterIndex);
 
             // Set current index
             characterIndex = (int)Mathf.Repeat(index, characters.Length);
@@ -119,7 +119,7 @@ namespace WandWars
             if (State != SelectionState.AIConfiguration && State != SelectionState.Confirmed)
                 while (character.Confirmed)
                 {
-                    characterIndex = (int)Mathf.Repeat(characterIndex + positiveSign, characters.Length);
+                    characterIndex = (int)Mathf.Repeat(characterIndex + direction, characters.Length);
                     character = characters[characterIndex];
                 }
 

@@ -325,12 +325,12 @@ namespace WandWars
 
 			int killSpellID = -1;
 			Player killer = null;
-			bool suiside = false;
+			bool suicide = false;
 			Spell spell = null;
 
 			if (killSource == null)
 			{
-				suiside = true;
+				suicide = true;
 			}
 			else
 			{
@@ -434,12 +434,12 @@ namespace WandWars
 				}
 				else
 				{
-					suiside = true;
+					suicide = true;
 				}
 			}
 
 			Deaths++;
-			if (suiside)
+			if (suicide)
 				Suicides++;
 
 			if (Entities.Count <= 0)

@@ -26,13 +26,13 @@ namespace WandWars
 		
 		private void SetValue(MatchType matchType)
 		{
-			GameObject t = null;
+			GameObject selectedMode = null;
 			foreach (var pair in modes)
 			{
 				if (matchType == pair.Key)
 				{
 					pair.Value.SetActive(true);
-					t = pair.Value;
+					selectedMode = pair.Value;
 				}
 				else 
 				{
@@ -40,7 +40,7 @@ namespace WandWars
 				}
 			}
 			StopAllCoroutines();
-			StartCoroutine(Pop(t.transform));
+			StartCoroutine(Pop(selectedMode.transform));
 		}
 		
 		private IEnumerator Pop(Transform t)

@@ -81,9 +81,9 @@ namespace WandWars
 				ruleButton.OnEnter.AddListener(OnRuleEnter);
 				LoadoutCharacter loadoutCharacter = ruleButton.GetComponent<LoadoutCharacter>();
 				loadoutCharacter.CharacterName = "referee";
-				int inc = i % 3;
-				if (inc > 0)
-					loadoutCharacter.CharacterName += inc;
+				int variant = i % 3;
+				if (variant > 0)
+					loadoutCharacter.CharacterName += variant;
 				RulesetCarousel.Add(ruleButton);
 				loadoutCharacter.Create(loadout);
 				loadoutCharacter.PlayerController.gameObject.SetActive(false);
@@ -96,13 +96,13 @@ namespace WandWars
 
 		private void OnRuleEnter()
 		{
-			var l = RulesetCarousel.CurrentItem.Value as LoadoutCharacter;
-			l.PlayerController.gameObject.SetActive(true);
+			var referee = RulesetCarousel.CurrentItem.Value as LoadoutCharacter;
+			referee.PlayerController.gameObject.SetActive(true);
 
 			if (RulesetCarousel.PreviousItem != null)
 			{
-				var pl = RulesetCarousel.PreviousItem.Value as LoadoutCharacter;
-				pl.PlayerController.gameObject.SetActive(false);
+				var previousReferee = RulesetCarousel.PreviousItem.Value as LoadoutCharacter;
+				previousReferee.PlayerController.gameObject.SetActive(false);
 			}
 
 			Game.UISettings.CurrentLoadoutIndex = RulesetCarousel.CurrentItemIndex;
@@ -169,9 +169,9 @@ namespace WandWars
 					DeselectAll();
 
 					yield return LoadoutPanel.Show(menuActions, RulesetCarousel.CurrentItem.GetComponent<LoadoutCharacter>(), OnLoadoutBackPressed);
-					var l = RulesetCarousel.CurrentItem.Value as LoadoutCharacter;
-					l.PlayerController.SpeechBubble.transform.localScale = Vector3.one * 0.05f;
-					l.PlayerController.SpeechBubble.Speech.Say(l.ShitToSay.PickRandom());
+					var referee = RulesetCarousel.CurrentItem.Value as LoadoutCharacter;
+					referee.PlayerController.SpeechBubble.transform.localScale = Vector3.one * 0.05f;
+					referee.PlayerController.SpeechBubble.Speech.Say(referee.ShitToSay.PickRandom());
 
 					canvasGroup.interactable = true;
 					EventSystem.current.SetSelectedGameObject(selectedCarousel);

@@ -50,9 +50,9 @@ namespace WandWars
 				EventSystem.current.sendNavigationEvents = true;
 				StartCoroutine("Run");
 			});
-			var keyboardDeviceEnabled = InputManager.Devices.All(x => x.Name.ToLower().StartsWith("keyboard"));
+			var onlyKeyboardDevices = InputManager.Devices.All(x => x.Name.ToLower().StartsWith("keyboard"));
 			InputDevice activeDevice = null;
-			if (keyboardDeviceEnabled)
+			if (onlyKeyboardDevices)
 			{
 				activeDevice = InputManager.Devices[0];
 			}

@@ -123,11 +123,11 @@ namespace WandWars
                     }
 
                     var newName = ce.Name;
-                    int set = 0;
+                    int suffix = 0;
                     while ( playerByCharName.ContainsKey(newName) )
                     {
-                        set++;
-                        newName = ce.Name + set;
+                        suffix++;
+                        newName = ce.Name + suffix;
                     }
                     
                     ConfigurePlayer(p);
@@ -209,10 +209,10 @@ namespace WandWars
                     {
                         var cmd = d.Text.Split(':' );
 
-                        System.Action<string> cha;
-                        if ( customEvents.TryGetValue(cmd[0], out cha))
+                        System.Action<string> customEvent;
+                        if ( customEvents.TryGetValue(cmd[0], out customEvent))
                         {
-                            cha.Invoke(cmd[1]);
+                            customEvent.Invoke(cmd[1]);
                         }
 
                         continue;

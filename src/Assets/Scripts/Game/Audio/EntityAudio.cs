@@ -66,13 +66,13 @@ namespace WandWars
 				Source.PlayOneShot(AbilityThreeSound);
 		}
 
-		public void ItemPickup(PowerupLogic obj)
+		public void ItemPickup(PowerupLogic powerup)
 		{
 			if (ItemPickupSound != null)
 				Source.PlayOneShot(ItemPickupSound);
 		}
 
-		public void Death(GameEntity obj, GameObject killSource)
+		public void Death(GameEntity entity, GameObject killSource)
 		{
 			if (DeathSounds.Length > 0)
 				AudioSourcePool.Instance.PlayAtPoint(RandomUtility.PickRandom(DeathSounds), transform.position);
