@@ -22,7 +22,7 @@ namespace WandWars.Example
 			var spawn = Ui.Add<PlayerSpawn>("PlayerSpawn", root);
 			spawn.BallSpawnRuleType = name == "Pretrialgrounds" ? BallSpawnRuleType.DoNotSpawn : BallSpawnRuleType.NoBall;
 			spawn.SpawnPoints = new PlayerSpawnPoint[4];
-			for (int i = 0; i < 4; i++)
+			for (int i = 0; i < spawn.SpawnPoints.Length; i++)
 			{
 				spawn.SpawnPoints[i] = Ui.Add<PlayerSpawnPoint>("SpawnPoint" + (i + 1), spawn.transform);
 				spawn.SpawnPoints[i].transform.localPosition = new Vector3(i % 2 == 0 ? -5f : 5f, i < 2 ? 2.5f : -2.5f, 0f);

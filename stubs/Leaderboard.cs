@@ -34,12 +34,12 @@ namespace WandWars.Networking
 
 		public AsyncRequest<bool> UpdateScore(WWRank rank)
 		{
-			int old = ranks.FindIndex(r => r.Username == rank.Username);
-			bool better = old < 0 || ranks[old].Score < rank.Score;
+			int oldIndex = ranks.FindIndex(r => r.Username == rank.Username);
+			bool better = oldIndex < 0 || ranks[oldIndex].Score < rank.Score;
 			if (better)
 			{
-				if (old >= 0)
-					ranks.RemoveAt(old);
+				if (oldIndex >= 0)
+					ranks.RemoveAt(oldIndex);
 				ranks.Add(rank);
 				ranks = ranks.OrderByDescending(r => r.Score).Select((r, i) => { r.Rank = i + 1; return r; }).ToList();
 			}
@@ -63,9 +63,9 @@ namespace WandWars.Networking
 
 		public AsyncRequest<WWRank[]> GetGlobalEntriesAroundUser(int pageSize)
 		{
-			int user = ranks.FindIndex(r => r.Username == UserName);
-			int start = Math.Clamp(user - pageSize / 2, 0, Math.Max(0, ranks.Count - pageSize));
-			return Answer(user < 0 ? new WWRank[0] : ranks.Skip(start).Take(pageSize).ToArray());
+			int userIndex = ranks.FindIndex(r => r.Username == UserName);
+			int start = Math.Clamp(userIndex - pageSize / 2, 0, Math.Max(0, ranks.Count - pageSize));
+			return Answer(userIndex < 0 ? new WWRank[0] : ranks.Skip(start).Take(pageSize).ToArray());
 		}
 	}
 }

@@ -108,13 +108,13 @@ namespace UnityEngine
 	public class AudioSource : Component
 	{
 		bool playing;
-		float oneShots;
+		float oneShotTimeLeft;
 
 		public float volume { get; set; } = 1f;
 		public float pitch { get; set; } = 1f;
 		public float time { get; set; }
 		public bool loop { get; set; }
-		public bool isPlaying => playing || oneShots > 0f;
+		public bool isPlaying => playing || oneShotTimeLeft > 0f;
 		public bool ignoreListenerPause { get; set; }
 		public bool playOnAwake { get; set; }
 		public float spatialBlend { get; set; }
@@ -131,7 +131,7 @@ namespace UnityEngine
 		public void Stop()
 		{
 			playing = false;
-			oneShots = 0f;
+			oneShotTimeLeft = 0f;
 			time = 0f;
 		}
 
@@ -139,14 +139,14 @@ namespace UnityEngine
 
 		public void PlayOneShot(AudioClip clip, float volumeScale)
 		{
-			oneShots = Math.Max(oneShots, clip ? clip.length : 0f);
+			oneShotTimeLeft = Math.Max(oneShotTimeLeft, clip ? clip.length : 0f);
 		}
 
 		internal void Advance(float dt)
 		{
 			if (AudioListener.pause && !ignoreListenerPause)
 				return;
-			oneShots -= dt;
+			oneShotTimeLeft -= dt;
 			if (!playing)
 				return;
 			time += dt;

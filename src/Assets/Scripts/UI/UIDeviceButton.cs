@@ -15,8 +15,8 @@ namespace WandWars
 			GlobalResources.DeviceButtonSpriteSet set;
 			if (!Game.GlobalResources.DeviceButtonSpriteSets.TryGetValue(ControlType, out set))
 				return;
-			string name = device.Name.ToLower();
-			GetComponent<Image>().sprite = name.StartsWith("keyboard") ? set.Keyboard : name.Contains("playstation") ? set.PlayStation : set.XBoxController;
+			string deviceName = device.Name.ToLower();
+			GetComponent<Image>().sprite = deviceName.StartsWith("keyboard") ? set.Keyboard : deviceName.Contains("playstation") ? set.PlayStation : set.XBoxController;
 		}
 	}
 }
