@@ -307,11 +307,11 @@ namespace WandWars
         void SetEntry(LeaderboardBrowserEntry entry, WWRank rank)
         {
             entry.Rank.text = rank.Rank + ".";
-            string name = rank.Username;
-            if (name.Length > this.MaxUsernameChars)
-                name = name.Substring(0, this.MaxUsernameChars) + "...";
+            string username = rank.Username;
+            if (username.Length > this.MaxUsernameChars)
+                username = username.Substring(0, this.MaxUsernameChars) + "...";
 
-            entry.Name.text = name;
+            entry.Name.text = username;
             entry.Score.text = string.Format(CultureInfo.InvariantCulture, "{0:N0}", rank.Score);
             entry.Portrait.sprite = Game.GlobalResources.Characters[rank.CharacterID].LeaderboardPortrait;
             entry.TrialNumber.text = "#" + rank.TrialNumber;
